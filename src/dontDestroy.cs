@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class dontDestroy : MonoBehaviour {
+	public virtual void Start () {
+		DontDestroyOnLoad (gameObject);
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+ 
+/// <summary>
+/// Empty component with no behaviour of its own.
+/// </summary>
+[System.Serializable]
+public class realShop : MonoBehaviour
+{
+	
+	public virtual void Start ()
+	{
+ 	}
+	
+	public virtual void Update ()
+	{
+	
+  	}
+}
