@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using static UnityScript.Lang.UnityBuiltins;
 
 
 [System.Serializable]public partial class SpriteScript : MonoBehaviour {

@@ -821,7 +821,7 @@ public class shop : MonoBehaviour
 		case "btBuyRampeLeft":
 			// setMoney returns "done" only when the charge went through. Any other result shows
 			// the "not enough money" popup.
-			buyReturn = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.setMoney(-rampeLeftPrice, b: false) : mainMapScript.setMoney(-rampeLeftPrice, b: false));
+			buyReturn = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.setMoney(-rampeLeftPrice, init: false) : mainMapScript.setMoney(-rampeLeftPrice, init: false));
 			if (buyReturn == "done")
 			{
 				GetComponent<AudioSource>().PlayOneShot(soundCash);
@@ -841,7 +841,7 @@ public class shop : MonoBehaviour
 			mainMenuScript.setPopup("moremoney");
 			break;
 		case "btBuyRampeRight":
-			buyReturn = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.setMoney(-rampeRightPrice, b: false) : mainMapScript.setMoney(-rampeRightPrice, b: false));
+			buyReturn = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.setMoney(-rampeRightPrice, init: false) : mainMapScript.setMoney(-rampeRightPrice, init: false));
 			if (buyReturn == "done")
 			{
 				GetComponent<AudioSource>().PlayOneShot(soundCash);
@@ -859,7 +859,7 @@ public class shop : MonoBehaviour
 			mainMenuScript.setPopup("moremoney");
 			break;
 		case "btFuel":
-			buyReturn = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.setMoney((int)(0f - fuelPrice), b: false) : mainMapScript.setMoney((int)(0f - fuelPrice), b: false));
+			buyReturn = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.setMoney((int)(0f - fuelPrice), init: false) : mainMapScript.setMoney((int)(0f - fuelPrice), init: false));
 			if (buyReturn == "done")
 			{
 				GetComponent<AudioSource>().PlayOneShot(soundCash);
@@ -899,7 +899,7 @@ public class shop : MonoBehaviour
 				// player pays 210. Prices under 100 therefore get no discount.
 				float rabais = Mathf.Floor(pr / 100 * promo);
 				pr = (int)(pr - rabais);
-				buyReturn = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.setMoney(-pr, b: false) : mainMapScript.setMoney(-pr, b: false));
+				buyReturn = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.setMoney(-pr, init: false) : mainMapScript.setMoney(-pr, init: false));
 				if (buyReturn == "done")
 				{
 					StartCoroutine(moneyAnimation(5, ob));

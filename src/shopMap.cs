@@ -858,7 +858,7 @@ public class shopMap : MonoBehaviour
 				Dictionary<string,object> openShopData = new Dictionary<string,object>(){
 					{"OpenFrom", "Menu"}
 				};
-				mainAnalytics.SendAnalyticsEvent("OpenShop"+nameEvent,openShopData);
+				mainAnalytics.SendAnalyticsEvent("OpenShop"+nameEvent,openShopData, true, true, true);
 			    break;
 			case "lien2":
 				mainMapScript.selectStuff(0,true);
@@ -867,7 +867,7 @@ public class shopMap : MonoBehaviour
 					Dictionary<string,object> openFashionData = new Dictionary<string,object>(){
 						{"OpenFrom", "Menu"}
 					};
-					mainAnalytics.SendAnalyticsEvent("OpenShopFasion",openFashionData);
+					mainAnalytics.SendAnalyticsEvent("OpenShopFasion",openFashionData, true, true, true);
 				}
 			    break;
 			case "btBuyRampeLeft":
@@ -893,7 +893,7 @@ public class shopMap : MonoBehaviour
 						{"Money", moneyA},
 						{"Sum_distance", PlayerPrefs.GetInt("cumuleDistance")}
 					};
-					mainAnalytics.SendAnalyticsEvent("RampUpgradeHeight",eventData);
+					mainAnalytics.SendAnalyticsEvent("RampUpgradeHeight",eventData, true, true, true);
 				}else{
 					if(SceneManager.GetActiveScene().name == "newMap"){
 						mainMapScript.setPopup("moremoney");		
@@ -922,7 +922,7 @@ public class shopMap : MonoBehaviour
 						{"Money", moneyB},
 						{"Sum_distance", PlayerPrefs.GetInt("cumuleDistance")}
 					};
-					mainAnalytics.SendAnalyticsEvent("RampUpgradeAngle",eventData);
+					mainAnalytics.SendAnalyticsEvent("RampUpgradeAngle",eventData, true, true, true);
 				}else{
 					if(SceneManager.GetActiveScene().name == "newMap"){
 						mainMapScript.setPopup("moremoney");		
@@ -1005,7 +1005,7 @@ public class shopMap : MonoBehaviour
 								{"Money", curMoney},
 								{"Dimond", curDimond}
 							};
-							mainAnalytics.SendAnalyticsEvent("BuyGlider",eventData);
+							mainAnalytics.SendAnalyticsEvent("BuyGlider",eventData, true, true, true);
 						}else if(shopContent == "luges"){
 							listLugesBought.Add((string)hashCurrentItem["asset"]);
 							PlayerPrefs.SetString("lugesBought",string.Join(",", listLugesBought.ToArray()));
@@ -1015,7 +1015,7 @@ public class shopMap : MonoBehaviour
 								{"Money", curMoney},
 								{"Dimond", curDimond}
 							};
-							mainAnalytics.SendAnalyticsEvent("BuySledge",eventData);
+							mainAnalytics.SendAnalyticsEvent("BuySledge",eventData, true, true, true);
 						}else if(shopContent == "puppets"){
 							listPuppetsBought.Add((string)hashCurrentItem["asset"]);
 							PlayerPrefs.SetString("puppetsBought",string.Join(",", listPuppetsBought.ToArray()));
@@ -1025,7 +1025,7 @@ public class shopMap : MonoBehaviour
 								{"Money", curMoney},
 								{"Dimond", curDimond}
 							};
-							mainAnalytics.SendAnalyticsEvent("BuyPuppet",eventData);
+							mainAnalytics.SendAnalyticsEvent("BuyPuppet",eventData, true, true, true);
 						}else if(shopContent == "bonus"){
 							listBonusBought.Add((string)hashCurrentItem["asset"]);
 							PlayerPrefs.SetString("bonusBought",string.Join(",", listBonusBought.ToArray()));
@@ -1035,7 +1035,7 @@ public class shopMap : MonoBehaviour
 								{"Money", curMoney},
 								{"Dimond", curDimond}
 							};
-							mainAnalytics.SendAnalyticsEvent("BuyAccessorise",eventData);
+							mainAnalytics.SendAnalyticsEvent("BuyAccessorise",eventData, true, true, true);
 						}else if(shopContent == "boosts"){
 							listBoostsBought.Add((string)hashCurrentItem["asset"]);
 							PlayerPrefs.SetString("boostsBought",string.Join(",", listBoostsBought.ToArray()));
@@ -1045,7 +1045,7 @@ public class shopMap : MonoBehaviour
 								{"Money", curMoney},
 								{"Dimond", curDimond}
 							};
-							mainAnalytics.SendAnalyticsEvent("BuyRocket",eventData);
+							mainAnalytics.SendAnalyticsEvent("BuyRocket",eventData, true, true, true);
 						}
 						if(SceneManager.GetActiveScene().name == "newMap"){
 							cMoney2 = mainMapScript.money;
@@ -1087,7 +1087,7 @@ public class shopMap : MonoBehaviour
 								{"Money", curMoney},
 								{"Dimond", curDimond}
 							};
-							mainAnalytics.SendAnalyticsEvent("BuyFasion",eventData);
+							mainAnalytics.SendAnalyticsEvent("BuyFasion",eventData, true, true, true);
 						}
 						// Shop 4 is boosts. A purchase there may slide in the fuel pump.
 						if(idShop == 4){
