@@ -58,7 +58,7 @@ public class SplineWalker : MonoBehaviour {
 	
 	private void arrived (){
 		// Movement stops only when id becomes equal to idArrived.
-		if(id < idArrived){
+		if(id > idArrived){
 			id --;
 		}else{
 			id ++;
@@ -69,7 +69,7 @@ public class SplineWalker : MonoBehaviour {
 			print("arrived");
 		}
 		
-		if(id < idArrived){
+		if(id > idArrived){
 			progress = 2f - progress;
 		}else{
 			progress = 0;

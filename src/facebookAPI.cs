@@ -368,6 +368,16 @@ public class facebookAPI : MonoBehaviour
         obToReturnConnection = ob;
     }
 
+    /// <summary>
+    /// Sent by the intro's Facebook button: starts the sign-in, as the board's own button does.
+    /// </summary>
+    public virtual void connexion()
+    {
+        if (!logged) {
+            connectFacebook(btConnexion);
+        }
+    }
+
     public virtual void launchFacebookEnd(bool online)
     {
         myCamera.GetComponent<Camera>().enabled = true;

@@ -273,9 +273,8 @@ public class jackpotScript : MonoBehaviour {
 
 	//cash
 	public virtual string setMoney(int howMany ,bool init) {
-		// Outside init, a spend larger than the balance is refused and leaves money as it was; the
-		// absolute value means a large gain is refused too.
-		if( init == false && money < Mathf.Abs(howMany)){
+		// Outside init, a spend larger than the balance is refused and leaves money as it was.
+		if( init == false && howMany < 0 && money < Mathf.Abs(howMany)){
 			return "notEnough";
 		}else{
 			money += howMany;

@@ -150,7 +150,7 @@ public class memoryScript : MonoBehaviour {
 	}
 	
 	public virtual string setMoney(int howMany ,bool init) {
-		if( init == false && money < Mathf.Abs(howMany)){
+		if( init == false && howMany < 0 && money < Mathf.Abs(howMany)){
 			return "notEnough";
 		}else{
 			money += howMany;

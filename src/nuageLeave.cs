@@ -18,11 +18,6 @@ public class nuageLeave : MonoBehaviour {
 
   public IEnumerator initLeave () {
 
-    // These locals shadow the fields, so the reset returns to where the cloud was at call time,
-    // not in Awake.
-    Vector3 initSize= transform.localScale;
-    Vector3 initPos = transform.localPosition;
-
     nuage sc = (nuage) gameObject.GetComponent(typeof(nuage));
     // The sway component is removed so it cannot restart tweens during the exit; it is re-added
     // after the reset.

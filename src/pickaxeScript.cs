@@ -341,13 +341,12 @@ public class pickaxeScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Outside init, the balance is refused when it is smaller than the absolute value of howMany,
-	/// so a gain larger than the current money is also refused. With init true the stored value is
+	/// Outside init, a spend larger than the balance is refused. With init true the stored value is
 	/// added to the field, which starts at 0.
 	/// </summary>
 	public virtual string setMoney(int howMany, bool init)
 	{
-		if (!init && (int) money < Mathf.Abs((float) howMany))
+		if (!init && howMany < 0 && (int) money < Mathf.Abs((float) howMany))
 	
 		{
 			return "notEnough";

@@ -144,12 +144,10 @@ public class popupJackpot : MonoBehaviour
 		if (allIdentique)
 	
 		{
-			diamondText.text = (string) main.hashCasino["gainDiamond"] + string.Empty;
-			diamondOmbreText.text = (string) main.hashCasino["gainDiamond"] + string.Empty;
+			diamondText.text = main.hashCasino["gainDiamond"] + string.Empty;
+			diamondOmbreText.text = main.hashCasino["gainDiamond"] + string.Empty;
 			diamondToAdd = (int) main.hashCasino["gainDiamond"];
 		}
-		// setMoney is called with init false, so a win larger than the current balance returns
-		// "notEnough" and is not added.
 		main.setMoney(moneyToAdd, false);
 		main.setDiamond(diamondToAdd);
 		StartCoroutine(moneyAnimation(5, gfxPiece));

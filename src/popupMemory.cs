@@ -136,8 +136,6 @@ public class popupMemory : MonoBehaviour
 				moneyOmbreText.text = string.Empty + moneyWin;
 				yield return new WaitForSeconds(1f);
 				StartCoroutine(moneyAnimation(5, pieceBarre));
-				// Coins are credited through setMoney with init false, so a win larger than the
-				// current balance returns "notEnough" and is not added.
 				main.setMoney(moneyWin, false);
 			}
 			else if (ticketWin > 0 && moneyWin <= 0)
@@ -152,6 +150,8 @@ public class popupMemory : MonoBehaviour
 			{
 				moneyText.text = string.Empty + moneyWin;
 				moneyOmbreText.text = string.Empty + moneyWin;
+				ticketText.text = "+" + ticketWin;
+				ticketOmbreText.text = "+" + ticketWin;
 				blocMoney.transform.SetLocalPositionY(-0.153f);
 				blocTicket.transform.SetLocalPositionY(-0.24f);
 				yield return new WaitForSeconds(1f);

@@ -15,7 +15,7 @@ public class zoomInElastic : MonoBehaviour {
   // Use this for initialization
   public void Start () {
 
-    iTween.ScaleTo (gameObject, iTween.Hash ("x", size.x, "y", size.y, "easeType", "easeOutElastic", "islocal", true, "time", 0.8f));
+    iTween.ScaleTo (gameObject, iTween.Hash ("x", size.x, "y", size.y, "z", size.z, "easeType", "easeOutElastic", "islocal", true, "time", 0.8f));
 
   }
 
