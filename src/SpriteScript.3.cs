@@ -389,7 +389,7 @@ public partial class SpriteScript : MonoBehaviour
 					{
 						// Sprite frame rate climbs with speed: speed 2.5 gives 10 + floor(10) =
 						// 20.
-						pingu.SendMessage ("setFPSpingu", 10 + Mathf.Floor (speed * 4));
+						pingu.SendMessage ("setFPSpingu", 10 + Mathf.FloorToInt (speed * 4));
 					}
 					// Power bar shrinks 0.2 per unit of speed: speed 2 gives scale 0.6, and at
 					// speed 5 or more it would go negative, so it is clamped to 0 below.

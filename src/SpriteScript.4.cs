@@ -377,11 +377,14 @@ public partial class SpriteScript : MonoBehaviour
 					// the previous fly type from bringing the booster mode back.
 					flyType = "nothing";
 					oldFlyType = "nothing";
-					plane.transform.parent = null;
-					plane.AddComponent(typeof(Rigidbody));
-					plane.GetComponent<Rigidbody>().isKinematic = false;
-					plane.GetComponent<Rigidbody>().AddForce(Vector3.right * UnityEngine.Random.Range(-1000, 1000));
-					plane.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.forward * (speed * 4f), ForceMode.Impulse);
+					if (plane != null)
+					{
+						plane.transform.parent = null;
+						plane.AddComponent(typeof(Rigidbody));
+						plane.GetComponent<Rigidbody>().isKinematic = false;
+						plane.GetComponent<Rigidbody>().AddForce(Vector3.right * UnityEngine.Random.Range(-1000, 1000));
+						plane.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.forward * (speed * 4f), ForceMode.Impulse);
+					}
 					boosterObject.transform.parent = null;
 					boosterObject.AddComponent(typeof(Rigidbody));
 					fuelQuantity = 0f;

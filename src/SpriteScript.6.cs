@@ -451,7 +451,7 @@ public partial class SpriteScript : MonoBehaviour {
 			// one-shot boosters no fuel is added, but the sound, missions and challenge still
 			// count the can.
 			if (fuelQuantity < 100 && !isOneshotBooster) {
-				if (fuelAddedPerBidon + fuelQuantity > 100 && !isOneshotBooster) { //pour les carburants injecter on peut pas dépasser 100%
+				if (fuelAddedPerBidon + fuelQuantity >= 100 && !isOneshotBooster) { //pour les carburants injecter on peut pas dépasser 100%
 					fuelQuantity = 100;				
 				} else if (fuelAddedPerBidon + fuelQuantity < 100 && !isOneshotBooster) {
 					fuelQuantity += fuelAddedPerBidon;

@@ -339,7 +339,7 @@ public partial class SpriteScript : MonoBehaviour
 		// The booster gets back up to 50 fuel without going over 100. For example, 30 becomes 80
 		// and 70 becomes 100.
 		if (this.withBooster && this.fuelQuantity < 100f && !isOneshotBooster) {
-			if (50f + fuelQuantity > 100f && !isOneshotBooster) {
+			if (50f + fuelQuantity >= 100f && !isOneshotBooster) {
 				fuelQuantity = 100f;
 			} else if (50f + fuelQuantity < 100f && !isOneshotBooster) {
 				fuelQuantity = fuelQuantity + 50f;
@@ -580,11 +580,13 @@ public partial class SpriteScript : MonoBehaviour
 				plane.GetComponent<Rigidbody>().AddForce(Vector3.up * power);
 				plane.GetComponent<Rigidbody>().AddForce(Vector3.right * UnityEngine.Random.Range (-1000, 1000));
 
-				boosterObject.transform.parent = null;
-				boosterObject.AddComponent(typeof(Rigidbody));
-				boosterObject.GetComponent<Rigidbody>().isKinematic = false;
-				boosterObject.GetComponent<Rigidbody>().AddForce(Vector3.up * power);
-				boosterObject.GetComponent<Rigidbody>().AddForce(Vector3.right * UnityEngine.Random.Range (-1000, 1000));
+				if(boosterObject != null){
+					boosterObject.transform.parent = null;
+					boosterObject.AddComponent(typeof(Rigidbody));
+					boosterObject.GetComponent<Rigidbody>().isKinematic = false;
+					boosterObject.GetComponent<Rigidbody>().AddForce(Vector3.up * power);
+					boosterObject.GetComponent<Rigidbody>().AddForce(Vector3.right * UnityEngine.Random.Range (-1000, 1000));
+				}
 			
 				yield return new WaitForSeconds(1);
 

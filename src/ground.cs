@@ -181,8 +181,8 @@ public class ground : MonoBehaviour {
 			if(myDistance > flotteDistance){
 				flagToMove = flagFlotte ;
 			}
-			flag.transform.SetPositionX(myDistance * gameSpeedRatio);
-			flag.transform.SetPositionY(0);
+			flagToMove.transform.SetPositionX(myDistance * gameSpeedRatio);
+			flagToMove.transform.SetPositionY(0);
 		}
 		 
 		objectCibleur.transform.SetLocalPositionX(-100);
@@ -599,7 +599,7 @@ public class ground : MonoBehaviour {
 		int distFinal = (int)(obstaclePos - distanceTravelled);
 		/*move flag*/
 		
-		flag.transform.SetPositionX((myDistance-distanceTravelled)*gameSpeedRatio);
+		flagToMove.transform.SetPositionX((myDistance-distanceTravelled)*gameSpeedRatio);
 		
 		/*move ballonFB*/
 		

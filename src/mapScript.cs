@@ -1181,11 +1181,11 @@ public class mapScript : MonoBehaviour
 				for (int i = 0; i < arPhotoFacebook.Count; i++)
 				{
 					// Friend data is keyed by index as a string ("0", "1", ...) matching the photo
-					// list order. Element 0 is the distance in metres as an int and element 1 is a
-					// skip flag.
-					object[] userData = (object[])arPublicUserFacebook[i + string.Empty];
-					int distance = (int)userData[0];
-					bool skipUser = (bool)userData[1];
+					// list order. The value is an int[]: element 0 is the distance in metres and
+					// element 1 a skip flag (1 or 0).
+					int[] userData = (int[])arPublicUserFacebook[i + string.Empty];
+					int distance = userData[0];
+					bool skipUser = userData[1] == 1;
 					// Friends at 0 or 1 m, those who finished (1,500,000 m or more) and those
 					// flagged to skip get no balloon.
 					if (distance > 1 && distance < 1500000 && !skipUser)
@@ -1330,12 +1330,15 @@ public class mapScript : MonoBehaviour
 			else
 			{
 				currentLevel++;
-				// There is no segment past index 8; the marker stays at the end of the last path.
+				// There is no segment past index 8; the marker stays at the end of the last path and
+				// the rest of the distance is counted at once, so the count ends and Play is freed.
 				if (currentLevel > 8)
 				{
 					currentLevel = 8;
 					percentMove = 1f;
 					currentDistanceTotal = 1500000f;
+					toAdd += distanceToMake;
+					distanceToMake = 0f;
 				}
 				else
 				{
@@ -2397,7 +2400,7 @@ public class mapScript : MonoBehaviour
 			inscreenName = "shop";
 		}
 		// An equipment shop opens only when something in that category has been bought; otherwise
-		// it stops, with shopOpen set to false.
+		// it stops and closeShop puts the map back as it was.
 		if (boolStuff)
 		{
 			if (type == "planeurs")
@@ -2405,7 +2408,7 @@ public class mapScript : MonoBehaviour
 				string planeursBought = PlayerPrefs.GetString("planeursBought");
 				if (planeursBought.Length < 1)
 				{
-					shopOpen = false;
+					closeShop();
 					yield break;
 				}
 				selectStuff(0, false);
@@ -2415,7 +2418,7 @@ public class mapScript : MonoBehaviour
 				string lugesBought = PlayerPrefs.GetString("lugesBought");
 				if (lugesBought.Length < 1)
 				{
-					shopOpen = false;
+					closeShop();
 					yield break;
 				}
 				selectStuff(2, false);
@@ -2425,7 +2428,7 @@ public class mapScript : MonoBehaviour
 				string puppetsBought = PlayerPrefs.GetString("puppetsBought");
 				if (puppetsBought.Length < 1)
 				{
-					shopOpen = false;
+					closeShop();
 					yield break;
 				}
 				selectStuff(1, false);
@@ -2435,7 +2438,7 @@ public class mapScript : MonoBehaviour
 				string bonusBought = PlayerPrefs.GetString("bonusBought");
 				if (bonusBought.Length < 1)
 				{
-					shopOpen = false;
+					closeShop();
 					yield break;
 				}
 				selectStuff(3, false);
@@ -2445,7 +2448,7 @@ public class mapScript : MonoBehaviour
 				string boostsBought = PlayerPrefs.GetString("boostsBought");
 				if (boostsBought.Length < 1)
 				{
-					shopOpen = false;
+					closeShop();
 					yield break;
 				}
 				selectStuff(4, false);

@@ -74,10 +74,9 @@ public class pinguAnimator : MonoBehaviour
 			if ((play && fps > 0) || (base.GetComponent<Renderer>().enabled && fps > 0))
 			{
 				int num = (int)(Time.time * fps);
-				// After the modulo num is always below totalCells, so this check never passes and
-				// nextFPS is never applied here.
+				// A waiting rate (nextFPS) is applied when the cycle comes back to its first frame.
 				num %= totalCells;
-				if (num == totalCells && firstPlay)
+				if (num == 0 && firstPlay)
 				{
 					fps = nextFPS;
 				}
