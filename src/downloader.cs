@@ -97,7 +97,7 @@ public class downloader : MonoBehaviour {
 					fileStream.Write (buffer, 0, read);
 				}
                 
-                                percent = Mathf.Floor((100f/contentLength)*n);
+                                percent = Mathf.Floor(((float)n/contentLength)*100f);
 				texte.text = loadingText+": "+percent+" %";
 			} else {
 				fileStream.Flush ();

@@ -9,12 +9,12 @@ using Xunit;
 /// <summary>Shared start of the tests: a fresh world booted through the player's own registrations.</summary>
 public static class World
 {
-	/// <summary>A fresh world with the start's prefabs registered (nothing loaded yet).</summary>
+	/// <summary>A fresh world with only the start's prefabs registered (no scene, nothing loaded yet).</summary>
 	public static void Fresh()
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-		Host.Reset();
+		Host.ResetAll();
 		Boot.RegisterPrefabs();
 	}
 
