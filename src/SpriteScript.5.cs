@@ -736,7 +736,7 @@ public partial class SpriteScript : MonoBehaviour {
 					alti = 1000;
 				}
 				missionSystemScript.updateChallenge(new object[]{"altitude",alti});
-				missionSystemScript.updateChallenge(new object[]{"speed",Mathf.Round(GetComponent<Rigidbody>().velocity.magnitude*3)});
+				missionSystemScript.updateChallenge(new object[]{"speed",Mathf.RoundToInt(GetComponent<Rigidbody>().velocity.magnitude*3)});
 
 				// These thresholds are in one else-if chain, so at most one altitude achievement
 				// is given per frame, lowest first. A big climb unlocks them over several frames.

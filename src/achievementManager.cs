@@ -743,10 +743,12 @@ public class achievementManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Starts the next queued unlock; it begins before removal, but runs synchronously up to its
-	/// first yield.
+	/// Starts the next queued unlock, skipping entries unlocked meanwhile; it begins before
+	/// removal, but runs synchronously up to its first yield.
 	/// </summary>
 	public void awaitList(){
+		while( arAchievementAwaiting.Count > 0 && PlayerPrefs.GetInt( arAchievementAwaiting[0] ) >= 1 )
+			arAchievementAwaiting.RemoveAt( 0 );
 		if( arAchievementAwaiting.Count > 0 )
 		{
 			StartCoroutine(setAchievement( arAchievementAwaiting[0] ) );
