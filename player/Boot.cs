@@ -32,6 +32,9 @@ public static class Boot
 		fbApi.obAlpha = Make("obAlpha", fb, typeof(GUITexture));
 		fbApi.bkg = Make("bkg", fb, typeof(GUITexture));
 		fbApi.btConnexion = Make("btFacebook", fb, typeof(GUITexture));
+		// A button's size on the board, not the whole screen (it would catch the score board's presses).
+		fbApi.btConnexion.transform.localPosition = new Vector3(0.5f, 0.2f, 1);
+		fbApi.btConnexion.transform.localScale = new Vector3(0.1f, 0.1f, 1);
 		fbApi.texteFacebook = Make("texteFacebook", fb, typeof(GUIText)).GetComponent<GUIText>();
 		fbApi.textureMyRank = (Texture2D) Resources.Load("facebook/myRank", typeof(Texture2D));
 		fbApi.textureFondMyRank = (Texture2D) Resources.Load("facebook/fondMyRank", typeof(Texture2D));

@@ -128,6 +128,7 @@ public class IAPmanager: MonoBehaviour,ISN_iSKPaymentTransactionObserver{
 	
 	
 	public virtual void getItemList(){
+		connectIAPandroid();
 	}
 
 

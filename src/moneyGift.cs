@@ -50,7 +50,7 @@ public class moneyGift : MonoBehaviour
  
 		 
 		// Purchase taps in Update are accepted only when haveList is true, so the packs stay inert
-		// until the product list is ready at Start.
+		// until the product list is ready (setPrice sets it when the list arrives).
 		if(!scIAP.haveList)
 		{
 		haveList=false;
@@ -157,7 +157,7 @@ public class moneyGift : MonoBehaviour
 	{
 		// Waits frame by frame for the list. It gives up if the shop reports noShop, and then no
 		// price is written.
-		while( !haveList)
+		while( !scIAP.haveList)
 		{
 			if(scIAP.noShop)
 			{
@@ -165,6 +165,7 @@ public class moneyGift : MonoBehaviour
 			}
 			yield return null;
 		}
+		haveList=scIAP.haveList;
 		
 		if(scIAP.noShop)
 	 	{

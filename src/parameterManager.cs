@@ -316,11 +316,10 @@ public class parameterManager : MonoBehaviour{
 				currentHash=hashCostumes;
 				currentCategory=3;
 				break;
-			// "all" and any unknown type both fall through to a return of 0, because no table is
-			// picked.
+			// "all" is the sum of the five shop categories; an unknown type returns 0, because no
+			// table is picked.
 			case "all":
-				isAllCategory=true;
-				break;
+				return checkAffordable("planeurs")+checkAffordable("puppets")+checkAffordable("luges")+checkAffordable("bonus")+checkAffordable("boosts");
 		}
 		
 		if(!isAllCategory && currentHash!=null){

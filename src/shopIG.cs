@@ -28,7 +28,7 @@ public class shopIG : MonoBehaviour
 
 		bool onNext;
 		bool inAnimation;
-		bool onBt;
+		int onBt = -1;
 		bool onAchatgold;
 
 		int haveBooster0;
@@ -220,8 +220,8 @@ public class shopIG : MonoBehaviour
 						// Disabled buy buttons, meaning boosters already owned, are skipped, so an
 						// owned booster cannot be bought again.
 						for (int cpt = 0; cpt < btBuy.Length; cpt++) {
-								if (btBuy [cpt].GetComponent<GUITexture> ().enabled && btBuy [cpt].GetComponent<GUITexture> ().HitTest (Input.mousePosition) && !onBt) {
-										onBt = true;
+								if (btBuy [cpt].GetComponent<GUITexture> ().enabled && btBuy [cpt].GetComponent<GUITexture> ().HitTest (Input.mousePosition) && onBt == -1) {
+										onBt = cpt;
 								}
 						}
 
@@ -239,11 +239,11 @@ public class shopIG : MonoBehaviour
 
 						for (int cpt = 0; cpt < btBuy.Length; cpt++) {
 
-								if (btBuy [cpt].GetComponent<GUITexture> ().enabled && btBuy [cpt].GetComponent<GUITexture> ().HitTest (Input.mousePosition) && onBt) {
+								if (btBuy [cpt].GetComponent<GUITexture> ().enabled && btBuy [cpt].GetComponent<GUITexture> ().HitTest (Input.mousePosition) && onBt == cpt) {
 										StartCoroutine (buttonAnimation (btBuy [cpt]));
-										onBt = false;
 								}
 						}
+						onBt = -1;
 				}
 		}
 

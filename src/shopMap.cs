@@ -161,7 +161,7 @@ public class shopMap : MonoBehaviour
 			PlayerPrefs.SetString("statPlaneur", "0,0,0,0");
 			PlayerPrefs.SetString("statLuge", "0,0");
 			PlayerPrefs.SetString("statPuppet", "0");
-			PlayerPrefs.SetString("statBoost", "0,0");
+			PlayerPrefs.SetString("statBoost", "0,0,0");
 			PlayerPrefs.SetString("statBonus", string.Empty);
 		}
 		// ",,,," is the empty five-slot equipped list, one slot per shop index from 0 to 4.
@@ -1575,8 +1575,8 @@ public class shopMap : MonoBehaviour
 	
 	/// <summary>
 	/// Builds the inventory table from the names of bought items, keyed "0" upward in purchase
-	/// order. Entries of 3 characters or fewer are skipped, which drops the empty string produced
-	/// by splitting "". If nothing is owned, the previous table is kept and no rebuild happens.
+	/// order. Empty entries are skipped. If nothing is owned, the previous table is kept and no
+	/// rebuild happens.
 	/// </summary>
 	public void buildHashMyObject(string type){
     	int i = 0;
@@ -1589,7 +1589,7 @@ public class shopMap : MonoBehaviour
       		i = 0;
 			for(; i < listPlaneursBought.Count; i++){ 
 				temp = listPlaneursBought[i]; 
-				if(temp != null && temp.Length >3){
+				if(temp != null && temp.Length >0){
 					
 					print("item : "+temp);
 					// A name missing from the category data adds a null value, which later casts
@@ -1602,7 +1602,7 @@ public class shopMap : MonoBehaviour
       		i = 0;
 			for(; i < listLugesBought.Count; i++){ 
 				temp = listLugesBought[i]; 
-				if(temp != null && temp.Length >3){ 
+				if(temp != null && temp.Length >0){ 
 					myHash.Add(string.Empty+noInArray, shopDataTemp[temp]);
 					print("item : "+temp);
 					noInArray++;
@@ -1612,7 +1612,7 @@ public class shopMap : MonoBehaviour
       		i = 0;
 			for(; i < listPuppetsBought.Count; i++){ 
 				temp = listPuppetsBought[i]; 
-				if(temp != null && temp.Length >3){ 
+				if(temp != null && temp.Length >0){ 
 					myHash.Add(string.Empty+noInArray, shopDataTemp[temp]);
 					noInArray++;
 				}
@@ -1621,7 +1621,7 @@ public class shopMap : MonoBehaviour
       		i = 0;
 			for(; i < listBonusBought.Count; i++){ 
 				temp = listBonusBought[i]; 
-				if(temp != null && temp.Length >3){
+				if(temp != null && temp.Length >0){
 					myHash.Add(string.Empty+noInArray, shopDataTemp[temp]);
 					noInArray++;
 				}
@@ -1630,7 +1630,7 @@ public class shopMap : MonoBehaviour
       		i = 0;
 			for(; i < listBoostsBought.Count; i++){ 
 				temp = listBoostsBought[i]; 
-				if(temp != null && temp.Length >3){ 
+				if(temp != null && temp.Length >0){ 
 					myHash.Add(string.Empty+noInArray, shopDataTemp[temp]);
 					noInArray++;
 				}

@@ -161,6 +161,9 @@ public class spin : MonoBehaviour {
 		arItem.Clear();
 		arItemGood.Clear();
 		arItemBad.Clear();
+		arEndGoodItem.Clear();
+		arEndBadItem.Clear();
+		arEndRankGoodItem.Clear();
 		// Input is blocked until winOrNot has chosen a result.
 		inAnimation = true;
 		Texture2D item = null;

@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Google In-App Billing plug-in (global GoogleIAB): answers by message to the IAPmanager object; every purchase is unpaid unless a test sets paid.
+// Stand-in for the Prime31 Google In-App Billing plug-in (global GoogleIAB): answers by message to the IAPmanager object (a purchase or consumption at the next frame); every purchase is unpaid unless a test sets paid.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -65,7 +65,7 @@ public static class GoogleIAB
 		purchases.Add(sku);
 		if (!paid)
 		{
-			Send("onPurchaseFailed", null);
+			SendLater("onPurchaseFailed", null);
 			return;
 		}
 		owned.Add(sku);
@@ -73,16 +73,33 @@ public static class GoogleIAB
 		h["productID"] = sku;
 		h["signature"] = "signature";
 		h["originalJson"] = "{\"productId\":\"" + sku + "\"}";
-		Send("onPurchaseSuccessful", h);
+		SendLater("onPurchaseSuccessful", h);
 	}
 
 	public static void consumeProduct(string sku)
 	{
 		Host.Write("GoogleIAB.consumeProduct " + sku);
 		if (owned.Remove(sku))
-			Send("onConsumeSuccessful", null);
+			SendLater("onConsumeSuccessful", null);
 		else
-			Send("onConsumeFailed", null);
+			SendLater("onConsumeFailed", null);
+	}
+
+	// A purchase or consumption is answered after the store's own dialog: at the next frame, not inside the call.
+	static void SendLater(string message, object arg)
+	{
+		GameObject target = listener != null ? listener : GameObject.Find("IAPmanager");
+		MonoBehaviour host = target != null ? target.GetComponent<MonoBehaviour>() : null;
+		if (host == null)
+			Send(message, arg);
+		else
+			host.StartCoroutine(Later(message, arg));
+	}
+
+	static IEnumerator Later(string message, object arg)
+	{
+		yield return null;
+		Send(message, arg);
 	}
 
 	static void Send(string message, object arg)

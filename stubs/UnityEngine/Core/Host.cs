@@ -135,6 +135,8 @@ namespace UnityEngine
 			MonoBehaviour.RunInvokes();
 			MonoBehaviour.RunAll("LateUpdate");
 			MonoBehaviour.RunAll("OnGUI");
+			// Objects destroyed this frame are gone before WaitForEndOfFrame resumes (Unity destroys before rendering).
+			Object.RunPendingDestroys();
 			MonoBehaviour.RunCoroutines(Coroutine.Wait.EndOfFrame);
 			Object.RunPendingDestroys();
 			if (pendingScene != null)

@@ -49,7 +49,8 @@ namespace UnityEngine
 		{
 			double d = rad * 180.0 / Math.PI;
 			d -= Math.Floor(d / 360.0) * 360.0;
-			if (d >= 359.99995) d = 0;
+			// Full turns read 0, not 359.9999: float drift of repeated Rotate stays well under 0.001 degree.
+			if (d >= 359.999) d = 0;
 			return (float)d;
 		}
 
