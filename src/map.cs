@@ -255,7 +255,7 @@ public class map : MonoBehaviour
         for (int u = 0; u < myPos; u++) {
             GameObject myLine = GameObject.Find("linkDone" + u);
             GameObject plot = GameObject.Find("plot" + u);
-            myLine.transform.SetLocalScaleY((int)tabOriginalSize[u]);
+            myLine.transform.SetLocalScaleY(tabOriginalSize[u]);
             foreach (Transform description in plot.transform) {
                 if (description.name == "dText") {
                 } else if (description.name == "flag") {
@@ -266,7 +266,7 @@ public class map : MonoBehaviour
         {
             // Photos and distances are matched by index, with the distance keyed by the index as a
             // string. Distances of 1 or less get no balloon.
-            int distance = (int)arPublicUserFacebook[k+""];
+            int distance = ((int[])arPublicUserFacebook[k+""])[0];
             if (distance>1)
             {
             GameObject ballon = placement(distance);

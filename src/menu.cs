@@ -938,13 +938,12 @@ public class menu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Without init, a change whose absolute value is above the balance is refused with "notEnough"
-	/// and nothing changes. This applies to gains as well as costs. The balance is clamped at 0 and
-	/// saved to PlayerPrefs each time.
+	/// Without init, a cost above the balance is refused with "notEnough" and nothing changes.
+	/// Gains are always added. The balance is clamped at 0 and saved to PlayerPrefs each time.
 	/// </summary>
 	public virtual string setMoney(int howMany, bool init)
 	{
-		if (!init && this.money < Mathf.Abs(howMany))
+		if (!init && howMany < 0 && this.money < Mathf.Abs(howMany))
 		{
 			return "notEnough";
 		}

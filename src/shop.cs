@@ -224,7 +224,7 @@ public class shop : MonoBehaviour
 			PlayerPrefs.SetString("statPlaneur", "0,0,0,0");
 			PlayerPrefs.SetString("statLuge", "0,0");
 			PlayerPrefs.SetString("statPuppet", "0");
-			PlayerPrefs.SetString("statBoost", "0,0");
+			PlayerPrefs.SetString("statBoost", "0,0,0");
 			PlayerPrefs.SetString("statBonus", string.Empty);
 		}
 		string stuff = PlayerPrefs.GetString("stuff");
@@ -662,7 +662,7 @@ public class shop : MonoBehaviour
 						currentCat = onBtn;
 						onBtn = -1;
 					}
-					else if (((GUIElement)listCategorieShop[i].GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtn != num)
+					else if (((GUIElement)listCategorieShop[i].GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtn != i)
 					{
 						onBtn = -1;
 					}
@@ -1045,9 +1045,9 @@ public class shop : MonoBehaviour
 			PlayerPrefs.SetString("statPuppet", ObjectsTools.Join(arStatsPuppet, ","));
 			break;
 		case "boosts":
-			arStatsBoost[0] = (int)(float)hashtable["multiplier"];
-			arStatsBoost[1] = (int)(float)hashtable["recycle"];
-			arStatsBoost[2] = (int)(float)hashtable["oneshot"];
+			arStatsBoost[0] = (int)hashtable["multiplier"];
+			arStatsBoost[1] = (int)hashtable["recycle"];
+			arStatsBoost[2] = (int)hashtable["oneshot"];
 			PlayerPrefs.SetString("statBoost", ObjectsTools.Join(arStatsBoost, ","));
 			break;
 		case "luges":
@@ -1411,12 +1411,11 @@ public class shop : MonoBehaviour
 			}
 			break;
 		}
-		case "bonus":
 		case "boosts":
 		{
 			hashtable = (Hashtable)hashShopItem[id + string.Empty];
 			hashtable2 = (Hashtable)hashtable["statItem"];
-			float num11 = (float)hashtable2["multiplier"];
+			float num11 = (int)hashtable2["multiplier"];
 			GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
 			gameObject2.transform.parent = containerJauge.transform;
 			gameObject2.transform.localPosition = new Vector3(0f, 0f - 0f * num, 6f);
@@ -1429,7 +1428,7 @@ public class shop : MonoBehaviour
 				else if (item9.name == "icon")
 				{
 					// The icon depends on the oneshot value: 0, 1, or greater than 1.
-					int num2 = (int)(float)hashtable2["oneshot"];
+					int num2 = (int)hashtable2["oneshot"];
 					if (num2 > 0)
 					{
 						if (num2 == 1)
@@ -1447,7 +1446,7 @@ public class shop : MonoBehaviour
 					}
 				}
 			}
-			float num3 = (float)hashtable2["recycle"];
+			float num3 = (int)hashtable2["recycle"];
 			GameObject gameObject3 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
 			gameObject3.transform.parent = containerJauge.transform;
 			gameObject3.transform.localPosition = new Vector3(0f, 0f - 1f * num, 6f);
