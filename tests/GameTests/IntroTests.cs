@@ -1,9 +1,6 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -279,54 +276,24 @@ public class IntroTests
 		Assert.Equal(100f, menu.btLoterie.transform.position.x);
 	}
 
-	// A local server for promo.example and time.example: the promo file says voucher=flag, the clock is not found.
-	static HttpListener PromoServer(string flag)
-	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-		probe.Stop();
-		HttpListener server = new HttpListener();
-		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		server.Start();
-		Task.Run(() =>
-		{
-			while (server.IsListening)
-			{
-				HttpListenerContext c;
-				try { c = server.GetContext(); } catch (Exception) { return; }
-				byte[] body = Encoding.UTF8.GetBytes("<promo voucher=\"" + flag + "\"/>");
-				c.Response.StatusCode = c.Request.Url.AbsolutePath == "/promoManager.xml" ? 200 : 404;
-				c.Response.OutputStream.Write(body, 0, body.Length);
-				c.Response.Close();
-			}
-		});
-		Host.MapHost("promo.example", port);
-		Host.MapHost("time.example", port);
-		return server;
-	}
-
 	// J4 (offer): online, the promo file decides whether the voucher offer slides in.
 	[Theory]
 	[InlineData("1", 1f)]
 	[InlineData("0", 1.5f)]
 	public void VoucherOfferFollowsOnlinePromoFile(string flag, float x)
 	{
-		HttpListener server = null;
-		try
+		// The promo file says voucher=flag; the clock is not found.
+		using (LocalHttpServer promo = new LocalHttpServer { Body = "<promo voucher=\"" + flag + "\"/>" })
+		using (LocalHttpServer clock = new LocalHttpServer { Status = 404 })
 		{
 			intro menu = Open(() =>
 			{
 				Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-				server = PromoServer(flag);
+				Host.MapHost("promo.example", promo.Port);
+				Host.MapHost("time.example", clock.Port);
 			});
 			Assert.Equal(x, menu.voucher.transform.position.x, 3);
 			Assert.Empty(Host.Exceptions);
-		}
-		finally
-		{
-			if (server != null)
-				server.Close();
 		}
 	}
 

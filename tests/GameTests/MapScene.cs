@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 
 /// <summary>
@@ -105,41 +101,19 @@ public static class MapScene
 
 	// ---- the time server ----
 
-	static TcpListener clock;
-	static volatile string clockText = "";
+	static LocalHttpServer clock;
 
 	/// <summary>Answers the game's clock URL (http://time.example/clock/clock.php) with that date text, as the
 	/// server does, and gives timeManager the same server time (what intro's getTime would have fetched).</summary>
 	public static void ServeClock(string now)
 	{
-		clockText = now;
 		if (clock == null)
-		{
-			clock = new TcpListener(IPAddress.Loopback, 0);
-			clock.Start();
-			new Thread(AnswerClock) { IsBackground = true }.Start();
-		}
-		Host.MapHost("time.example", ((IPEndPoint)clock.LocalEndpoint).Port);
+			clock = new LocalHttpServer();
+		clock.Body = now;
+		Host.MapHost("time.example", clock.Port);
 		GameObject tm = GameObject.Find("timeManager");
 		if (tm != null)
 			tm.GetComponent<timeManager>().currentDate = now;
-	}
-
-	static void AnswerClock()
-	{
-		while (true)
-		{
-			using (TcpClient c = clock.AcceptTcpClient())
-			{
-				NetworkStream s = c.GetStream();
-				byte[] buf = new byte[4096];
-				s.Read(buf, 0, buf.Length);
-				byte[] body = Encoding.UTF8.GetBytes(clockText);
-				byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/plain\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
-				s.Write(head, 0, head.Length);
-				s.Write(body, 0, body.Length);
-			}
-		}
 	}
 
 	// ---- the scene ----

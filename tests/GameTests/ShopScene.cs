@@ -1,9 +1,4 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 
 /// <summary>
@@ -120,37 +115,15 @@ public static class ShopScene
 
 	// ---- the promo server ----
 
-	static TcpListener promo;
-	static volatile string promoText = "";
+	static LocalHttpServer promo;
 
 	/// <summary>Answers the promo file URL (http://www.promo-server.example/promoManager.xml) with that text.</summary>
 	public static void ServePromo(string xml)
 	{
-		promoText = xml;
 		if (promo == null)
-		{
-			promo = new TcpListener(IPAddress.Loopback, 0);
-			promo.Start();
-			new Thread(AnswerPromo) { IsBackground = true }.Start();
-		}
-		Host.MapHost("www.promo-server.example", ((IPEndPoint)promo.LocalEndpoint).Port);
-	}
-
-	static void AnswerPromo()
-	{
-		while (true)
-		{
-			using (TcpClient c = promo.AcceptTcpClient())
-			{
-				NetworkStream s = c.GetStream();
-				StreamReader request = new StreamReader(s);
-				while (!string.IsNullOrEmpty(request.ReadLine())) { }
-				byte[] body = Encoding.UTF8.GetBytes(promoText);
-				byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/xml\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
-				s.Write(head, 0, head.Length);
-				s.Write(body, 0, body.Length);
-			}
-		}
+			promo = new LocalHttpServer();
+		promo.Body = xml;
+		Host.MapHost("www.promo-server.example", promo.Port);
 	}
 
 	// ---- the equipment shop (shopMap) ----
