@@ -88,6 +88,7 @@ public class chartboostManager : MonoBehaviour
     }
     public void haveVideo(GameObject o){
 		ob = o;
+		pManager.requester = ob;
 		ob.SendMessage ("m_sendHaveVideoChartboost", hasRewardedVideo);
 	}
 	public void haveVideoForMap(GameObject o){

@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public class pubManager : MonoBehaviour {
 
-	// The object that asked for the video.
+	// The object that asked chartboostManager.haveVideo; it gets the outcome of the next video.
 	public GameObject requester;
 
 	// Chartboost reports a watched video as complete and then as dismissed/closed; the requester

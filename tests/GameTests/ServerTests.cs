@@ -13,7 +13,7 @@ public class ServerTests
 
 	static timeManager Clock(LocalHttpServer server)
 	{
-		ServicesTests.BootWithEmptyIntro();
+		World.BootToIntro();
 		Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Host.MapHost("time.example", server.Port);
 		return World.Script<timeManager>("timeManager");
@@ -99,7 +99,6 @@ public class ServerTests
 	static GameObject Downloader(string host)
 	{
 		World.Fresh();
-		ServicesTests.EmptyScenes("Game", "newMap", "Demo_FullScreen");
 		GameObject loca = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/localizationManager", typeof(GameObject)), Vector3.zero, Quaternion.identity);
 		loca.name = "localizationManager";
 		Assert.True(Host.RunUntil(() => loca.GetComponent<localizationManager>().loaded, 100));

@@ -21,24 +21,9 @@ public class ServicesProbe : MonoBehaviour
 
 public class ServicesTests
 {
-	/// <summary>Scenes these jobs ask for or pass through, kept empty here (other tests register full builders
-	/// under the same names, and registrations outlive a test).</summary>
-	internal static void EmptyScenes(params string[] names)
-	{
-		foreach (string n in names)
-			Host.RegisterScene(n, () => { });
-	}
-
-	/// <summary>World.BootToIntro with an empty intro scene.</summary>
-	internal static void BootWithEmptyIntro()
-	{
-		EmptyScenes("intro");
-		World.BootToIntro();
-	}
-
 	static GameObject FacebookBoard()
 	{
-		BootWithEmptyIntro();
+		World.BootToIntro();
 		Boot.MainCamera();
 		return GameObject.Find("FACEBOOK");
 	}
@@ -197,7 +182,7 @@ public class ServicesTests
 	[InlineData(false)]
 	public void AchievementUnlockReportsToGooglePlayWhenSignedIn(bool signedIn)
 	{
-		BootWithEmptyIntro();
+		World.BootToIntro();
 		World.Script<googlePlayInfo>("googlePlay").setLogged(signedIn);
 
 		GameObject.Find("achievementManager").SendMessage("setAchievement", "distance_1");
@@ -234,7 +219,7 @@ public class ServicesTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J36: Chartboost's cached ads are shown; a watched rewarded video reaches pubManager's requester once, as done.
+	// J36: Chartboost's cached ads are shown; a watched rewarded video reaches the object that asked haveVideo once, as done.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -244,10 +229,10 @@ public class ServicesTests
 		Boot.PersistentObjects();
 		GameObject cb = GameObject.Find("Chartboost");
 		ServicesProbe asker = Boot.Make("asker", null, typeof(ServicesProbe)).GetComponent<ServicesProbe>();
-		cb.GetComponent<pubManager>().requester = asker.gameObject;
 		Chartboost.SetRewardedVideoReady(cached);
 		Chartboost.SetInterstitialReady(cached);
 		Host.Frame(32);
+		cb.GetComponent<chartboostManager>().haveVideo(asker.gameObject);
 
 		cb.GetComponent<chartboostManager>().showVideo();
 		cb.GetComponent<chartboostManager>().showAds();
@@ -329,7 +314,6 @@ public class ServicesTests
 	public void KillMusicGoesToTheVideoScene()
 	{
 		World.Fresh();
-		EmptyScenes("Demo_FullScreen");
 		Boot.Make("musicIntro", null, typeof(AudioSource));
 		GameObject go = Boot.Make("downloader", null, typeof(killMusicForVideo));
 
@@ -351,7 +335,7 @@ public class ServicesTests
 	[Fact]
 	public void DebugPanelSetsValuesAndTriggersTests()
 	{
-		BootWithEmptyIntro();
+		World.BootToIntro();
 		mapScript map = MapScene.Open();
 		GameObject panel = new GameObject("cheatPanel");
 		panel.SetActive(false);
@@ -418,7 +402,7 @@ public class ServicesTests
 	[Fact]
 	public void IdleOnTheMapOpensTheNoActionPopup()
 	{
-		BootWithEmptyIntro();
+		World.BootToIntro();
 		RegisterPopup();
 		MapScene.Open();
 		Host.Seconds(1f);
@@ -445,7 +429,7 @@ public class ServicesTests
 	[Fact]
 	public void IdleOutsideTheMapOpensNothing()
 	{
-		BootWithEmptyIntro();
+		World.BootToIntro();
 		RegisterPopup();
 		actionManager idle = World.Script<actionManager>("actionManager");
 		idle.timerAction = 1f;
