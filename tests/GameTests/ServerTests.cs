@@ -189,7 +189,7 @@ public class ServerTests
 			Assert.True(Host.RunUntil(() => Host.SceneLoads.Count > 0, 500));
 			Host.Frame(2);
 
-			Assert.StartsWith("GET /files/monkey/LearnToFlyTemp/testExportL2F.mp4 HTTP/1.1\r\nHost: 127.0.0.1\r\n", request);
+			Assert.StartsWith("GET " + go.GetComponent<downloader>().uri + " HTTP/1.1\r\nHost: 127.0.0.1\r\n", request);
 			Assert.Equal(loadingText + ": 100 %", progress.text);
 			Assert.Equal(movie, File.ReadAllBytes(MoviePath));
 			Assert.Equal(1, PlayerPrefs.GetInt("videoDownloaded"));
