@@ -181,6 +181,7 @@ public class ServerTests
 		serve.Start();
 		GameObject go = Downloader("127.0.0.1");
 		GUIText progress = go.GetComponent<GUIText>();
+		string uri = go.GetComponent<downloader>().uri;
 		string loadingText = World.Script<localizationManager>("localizationManager").getTextLocalized("localization_453");
 		Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		try
@@ -189,7 +190,7 @@ public class ServerTests
 			Assert.True(Host.RunUntil(() => Host.SceneLoads.Count > 0, 500));
 			Host.Frame(2);
 
-			Assert.StartsWith("GET " + go.GetComponent<downloader>().uri + " HTTP/1.1\r\nHost: 127.0.0.1\r\n", request);
+			Assert.StartsWith("GET " + uri + " HTTP/1.1\r\nHost: 127.0.0.1\r\n", request);
 			Assert.Equal(loadingText + ": 100 %", progress.text);
 			Assert.Equal(movie, File.ReadAllBytes(MoviePath));
 			Assert.Equal(1, PlayerPrefs.GetInt("videoDownloaded"));
