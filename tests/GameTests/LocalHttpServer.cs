@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -21,10 +22,10 @@ public sealed class LocalHttpServer : IDisposable
 		probe.Stop();
 		listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
 		listener.Start();
-		new Thread(Serve) { IsBackground = true }.Start();
+		new Thread(Answer) { IsBackground = true }.Start();
 	}
 
-	void Serve()
+	void Answer()
 	{
 		while (listener.IsListening)
 		{
@@ -40,4 +41,16 @@ public sealed class LocalHttpServer : IDisposable
 	}
 
 	public void Dispose() { listener.Close(); }
+
+	static readonly Dictionary<string, LocalHttpServer> byHost = new Dictionary<string, LocalHttpServer>();
+
+	/// <summary>Answers every URL of that host name with body, from a server kept for the whole test run.</summary>
+	public static void Serve(string hostName, string body)
+	{
+		LocalHttpServer server;
+		if (!byHost.TryGetValue(hostName, out server))
+			byHost[hostName] = server = new LocalHttpServer();
+		server.Body = body;
+		UnityEngine.Host.MapHost(hostName, server.Port);
+	}
 }

@@ -101,16 +101,11 @@ public static class MapScene
 
 	// ---- the time server ----
 
-	static LocalHttpServer clock;
-
 	/// <summary>Answers the game's clock URL (http://time.example/clock/clock.php) with that date text, as the
 	/// server does, and gives timeManager the same server time (what intro's getTime would have fetched).</summary>
 	public static void ServeClock(string now)
 	{
-		if (clock == null)
-			clock = new LocalHttpServer();
-		clock.Body = now;
-		Host.MapHost("time.example", clock.Port);
+		LocalHttpServer.Serve("time.example", now);
 		GameObject tm = GameObject.Find("timeManager");
 		if (tm != null)
 			tm.GetComponent<timeManager>().currentDate = now;

@@ -115,15 +115,10 @@ public static class ShopScene
 
 	// ---- the promo server ----
 
-	static LocalHttpServer promo;
-
 	/// <summary>Answers the promo file URL (http://www.promo-server.example/promoManager.xml) with that text.</summary>
 	public static void ServePromo(string xml)
 	{
-		if (promo == null)
-			promo = new LocalHttpServer();
-		promo.Body = xml;
-		Host.MapHost("www.promo-server.example", promo.Port);
+		LocalHttpServer.Serve("www.promo-server.example", xml);
 	}
 
 	// ---- the equipment shop (shopMap) ----
