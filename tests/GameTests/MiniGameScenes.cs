@@ -330,6 +330,10 @@ public static class MiniGameScenes
 
 		GameObject end = Host.NewPrefab("screenEnd");
 		end.AddComponent<GUITexture>();
+		screenEnd endScript = end.AddComponent<screenEnd>();
+		endScript.scoreText = Text("scoreText", end);
+		endScript.text1 = Text("text1", end);
+		endScript.text2 = Text("text2", end);
 
 		GameObject go = Make("memoryGame", null, typeof(Camera), typeof(AudioSource));
 		go.tag = "MainCamera";

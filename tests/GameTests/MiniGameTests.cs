@@ -306,8 +306,12 @@ public class MiniGameTests
 		Host.Seconds(2f);
 
 		Assert.Equal("Nombre de Coups 2", game.score_txt.text);
-		Assert.NotNull(GameObject.Find("screenEnd(Clone)"));
+		screenEnd end = GameObject.Find("screenEnd(Clone)").GetComponent<screenEnd>();
+		Assert.Equal("2 tentatives", end.transform.Find("scoreText").GetComponent<GUIText>().text);
+		Assert.Equal("Bravo ! tu as réussi à finir\nce memory en :", end.transform.Find("text1").GetComponent<GUIText>().text);
+		Assert.Equal("Capable de faire mieux ?", end.transform.Find("text2").GetComponent<GUIText>().text);
 		Assert.Equal(0f, Time.timeScale);
+		Assert.DoesNotContain(Host.Log, l => l.Contains("has no receiver"));
 		Assert.Empty(Host.Exceptions);
 	}
 
