@@ -28,10 +28,16 @@ public static class Boot
 		fbApi.decoTitre = Make("decoTitre", fb, typeof(GUITexture)).GetComponent<GUITexture>();
 		fbApi.myCamera = Make("CameraFacebook", fb, typeof(Camera));
 		fbApi.myCamera.GetComponent<Camera>().enabled = false;
+		// The board camera's sizing, with the framing camera "CameraCadre" (the sign-in button's) and the full one.
+		cameraSize fbSize = fbApi.myCamera.AddComponent<cameraSize>();
+		fbSize.otherCamera = Make("CameraCadre", fb, typeof(Camera)).GetComponent<Camera>();
+		fbSize.fullCamera = Make("CameraFull", fb, typeof(Camera)).GetComponent<Camera>();
+		fbSize.otherCamera.enabled = false;
+		fbSize.fullCamera.enabled = false;
 		fbApi.containerFacebook = Make("containerFacebook", fb);
 		fbApi.obAlpha = Make("obAlpha", fb, typeof(GUITexture));
 		fbApi.bkg = Make("bkg", fb, typeof(GUITexture));
-		fbApi.btConnexion = Make("btFacebook", fb, typeof(GUITexture));
+		fbApi.btConnexion = Make("btFacebook", fb, typeof(GUITexture), typeof(InviteFriendFacebook));
 		// A button's size on the board, not the whole screen (it would catch the score board's presses).
 		fbApi.btConnexion.transform.localPosition = new Vector3(0.5f, 0.2f, 1);
 		fbApi.btConnexion.transform.localScale = new Vector3(0.1f, 0.1f, 1);

@@ -69,18 +69,18 @@ public class ServicesTests
 		// Two upward drags: the first follows the finger, the second is stopped at the last row (0.2 * 10 - 1).
 		Host.Press(new Vector2(512, 10));
 		Host.Frame(1);
-		Host.Hold(new Vector2(512, 760));
+		Host.Hold(new Vector2(512, 510));
 		Host.Frame(40);
 		float firstDrag = fb.containerFacebook.transform.position.y;
 		Assert.InRange(firstDrag, 0.9f, 0.99f);
-		Host.Release(new Vector2(512, 760));
+		Host.Release(new Vector2(512, 510));
 		Host.Frame(1);
 		Host.Press(new Vector2(512, 10));
 		Host.Frame(1);
-		Host.Hold(new Vector2(512, 760));
+		Host.Hold(new Vector2(512, 510));
 		Host.Frame(40);
 		Assert.Equal(1f, fb.containerFacebook.transform.position.y, 4);
-		Host.Release(new Vector2(512, 760));
+		Host.Release(new Vector2(512, 510));
 		Host.Frame(1);
 
 		fbGo.SendMessage("launchFacebook", true);
@@ -119,31 +119,45 @@ public class ServicesTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J34: the board's sign-in button, tapped while signed out, pulses and asks for the sign-in; nobody signs in.
+	// J34: the board's own sign-in button, tapped while signed out on a board opened again after a close, pulses and
+	// asks for the sign-in (nobody signs in); on the closed board the tap does nothing.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void LeaderboardSignInTapAsksForTheSignIn(bool frameCameraOn)
+	public void LeaderboardSignInTapAsksForTheSignIn(bool reopen)
 	{
 		GameObject fbGo = FacebookBoard();
 		facebookAPI fb = fbGo.GetComponent<facebookAPI>();
-		GameObject frame = Boot.Make("CameraCadre", null, typeof(Camera));
-		frame.GetComponent<Camera>().enabled = frameCameraOn;
-		GameObject button = Boot.Make("btFacebook", null, typeof(GUITexture), typeof(InviteFriendFacebook));
-		button.transform.position = new Vector3(0.5f, 0.5f, 1f);
-		button.transform.localScale = new Vector3(0.2f, 0.1f, 1f);
+		Camera board = fb.myCamera.GetComponent<Camera>();
+		Camera frame = GameObject.Find("CameraCadre").GetComponent<Camera>();
+		fbGo.SendMessage("launchFacebook", false);
 		Host.Frame(1);
+		float openX = board.rect.x;
+		Assert.InRange(openX, 0f, 0.5f);
+		fbGo.SendMessage("closeFacebook");
+		Host.Frame(1);
+		Assert.False(frame.enabled);
+		if (reopen) {
+			fbGo.SendMessage("launchFacebook", false);
+			Host.Frame(1);
+			Assert.Equal(openX, board.rect.x);
+			Assert.True(board.enabled && frame.enabled);
+		}
 
-		Host.Tap(button.GetComponent<GUITexture>());
+		GameObject button = fb.btConnexion;
+		Vector3 scale = button.transform.localScale;
+		Vector2 c = Host.ScreenPointOf(button.GetComponent<GUITexture>());
+		Host.TapAt(frame.ViewportToScreenPoint(new Vector3(c.x / Screen.width, c.y / Screen.height, 0f)));
 		Host.Frame(2);
-		bool pulsing = button.transform.localScale.x > 0.2f;
+		bool pulsing = button.transform.localScale.x > scale.x;
 		Host.Seconds(0.3f);
 
 		FieldInfo asked = typeof(facebookAPI).GetField("obToReturnConnection", BindingFlags.NonPublic | BindingFlags.Instance);
-		Assert.Equal(frameCameraOn, pulsing);
-		Assert.Equal(frameCameraOn ? button : null, (GameObject) asked.GetValue(fb));
-		Assert.Equal(new Vector3(0.2f, 0.1f, 1f), button.transform.localScale);
+		Assert.Equal(reopen, pulsing);
+		Assert.Equal(reopen ? button : null, (GameObject) asked.GetValue(fb));
+		Assert.Equal(scale, button.transform.localScale);
 		Assert.False(fb.logged);
+		Assert.DoesNotContain(Host.Log, l => l.Contains("has no receiver"));
 		Assert.Empty(Host.Exceptions);
 	}
 
