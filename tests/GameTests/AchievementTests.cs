@@ -16,16 +16,16 @@ public class AchievementTests
 
 	static void Unlock(string codename) { Manager.StartCoroutine(Manager.setAchievement(codename)); }
 
-	// The map of a returning player at 6000 m (first islands and tutorials seen), with the full panels (and the
-	// popups when asked), until it has read its data.
-	static mapScript OpenMap(bool popups = false)
+	// The map of a returning player at 6000 m or the given distance on path 2 (first islands and tutorials seen), with
+	// the full panels (and the popups when asked), until it has read its data.
+	static mapScript OpenMap(bool popups = false, int distance = 6000)
 	{
 		PlayerPrefs.SetInt("playFirstTime", 1);
 		PlayerPrefs.SetString("dailyGift", Morning);
 		foreach (string h in new[] { "hotspot_gliders", "hotspot_puppets", "hotspot_sledges", "hotspot_ramps", "firstTimeInRampe" })
 			PlayerPrefs.SetInt(h, 1);
-		PlayerPrefs.SetInt("cumuleOldDistance", 6000);
-		PlayerPrefs.SetInt("cumuleDistance", 6000);
+		PlayerPrefs.SetInt("cumuleOldDistance", distance);
+		PlayerPrefs.SetInt("cumuleDistance", distance);
 		PlayerPrefs.SetInt("currentSaveWorld", 2);
 		MapScene.Register();
 		AchievementScene.Register();
@@ -251,17 +251,28 @@ public class AchievementTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J16: the challenge popup offers a challenge of the player's level; Yes takes its price and makes it active;
-	// once the run has validated it, the popup shows it done and Yes pays the gain and clears it.
+	// A tap on the challenge island (its tutorial seen).
+	static void TapChallengeIsland()
+	{
+		ile island = MapScene.Island("challenge");
+		Assert.False(island.locked);
+		MapScene.LookAt(island.transform.position);
+		MapScene.TapWorld(island.transform.position);
+		Host.Frame(5);
+	}
+
+	// J16: a level-1 player (below 20000 m) taps the challenge island and is offered a level-1 challenge; Yes takes
+	// its price and makes it active; once the run has validated it, the popup shows it done and Yes pays the gain
+	// and clears it.
 	[Fact]
 	public void ChallengeOfferChargesAndTheDoneChallengePays()
 	{
 		World.BootToIntro();
-		mapScript map = OpenMap(popups: true);
+		PlayerPrefs.SetInt("tutoChallenge", 1);
+		mapScript map = OpenMap(popups: true, distance: 14500);
 		int coins = PlayerPrefs.GetInt("money") + 500;
 		map.setMoney(500, false);
-		map.setPopup("challenge");
-		Host.Frame(5);
+		TapChallengeIsland();
 		string code = PlayerPrefs.GetString("challengeToDo");
 		Assert.StartsWith("challenge_1_", code);
 		GameObject popup = GameObject.Find("popup");
@@ -277,8 +288,7 @@ public class AchievementTests
 		Assert.Equal(code, PlayerPrefs.GetString("challengeToDo"));
 
 		PlayerPrefs.SetInt(code, 1);   // what the run's end writes for a challenge done (SpriteScript.7.cs:452-458)
-		map.setPopup("challenge");
-		Host.Frame(5);
+		TapChallengeIsland();
 		TapYes();
 		Host.Seconds(2f);
 		Assert.Null(GameObject.Find("popup"));

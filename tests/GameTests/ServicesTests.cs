@@ -402,22 +402,13 @@ public class ServicesTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	static void RegisterPopup()
-	{
-		GameObject popup = Host.NewPrefab("popup");
-		foreach (string n in new[] { "btYes", "btNo" })
-			Boot.Make(n, popup, typeof(GUITexture));
-		Boot.Make("texte_popup_T", popup, typeof(GUIText));
-		Host.RegisterPrefab("Prefabs/UI/popup", popup);
-	}
-
-	// J41: on the map, timerAction seconds without a press open the "noaction" popup through mapScript; a press
-	// starts the count again.
+	// J41: on the map, timerAction seconds without a press open the "noaction" popup through mapScript, inviting to
+	// the coin shop, which its Yes opens; a press starts the count again.
 	[Fact]
 	public void IdleOnTheMapOpensTheNoActionPopup()
 	{
 		World.BootToIntro();
-		RegisterPopup();
+		IntroScene.RegisterPopups();
 		MapScene.Open();
 		Host.Seconds(1f);
 		Assert.Null(GameObject.Find("popup"));
@@ -433,9 +424,11 @@ public class ServicesTests
 
 		GameObject popup = GameObject.Find("popup");
 		Assert.NotNull(popup);
-		string key = new XMLParser().Parse(World.Script<parameterManager>("parameterManager").shopData).GetValue("gameParameter>0>popup>0>popup_noaction>0>_text");
-		Assert.Equal(Loc(key).Replace("|", "\n"), popup.transform.Find("texte_popup_T").GetComponent<GUIText>().text);
+		Assert.Equal("Need more coins?\nVisit the coin shop!", popup.transform.Find("texte_popup_T").GetComponent<GUIText>().text);
 		Assert.Equal(0f, Time.timeScale);
+		Host.Tap(popup.transform.Find("btYes").GetComponent<GUITexture>());
+		Host.Seconds(0.5f);
+		Assert.NotNull(GameObject.Find("coinShop"));
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -444,7 +437,7 @@ public class ServicesTests
 	public void IdleOutsideTheMapOpensNothing()
 	{
 		World.BootToIntro();
-		RegisterPopup();
+		IntroScene.RegisterPopups();
 		actionManager idle = World.Script<actionManager>("actionManager");
 		idle.timerAction = 1f;
 		idle.setActive(true);
