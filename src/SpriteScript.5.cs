@@ -2,6 +2,9 @@ using UnityEngine;
 
 public partial class SpriteScript : MonoBehaviour {
 
+	// Fractional part of the looping turn carried over between frames.
+	private float currentRotationRest = 0;
+
 	// Update is run every frame.
 	public virtual void Update(){
 
@@ -375,12 +378,13 @@ public partial class SpriteScript : MonoBehaviour {
 						rot = rotationFactor*3;
 					}
 					else if(joy.position.y > 0 && !onMyBack && fixeSprite){ // permet de monter le bec
-						// Near the ground, pulling up below speed 15 leaves the rest of Update for
-						// this frame undone, including the physics, HUD and collisionSystem.
+						// Near the ground, pulling up below speed 15 leaves the nose where it is.
 						if(onPreGround && speed<15){
-							return;
+							rot = 0;
 						}
-						rot = rotationFactor*3;
+						else{
+							rot = rotationFactor*3;
+						}
 					}
 					else
 					{
@@ -657,20 +661,24 @@ public partial class SpriteScript : MonoBehaviour {
 					// currentRotation adds up the turn in the current direction. Reversing
 					// direction resets it. A running total over 235 counts as a front flip, and
 					// under -235 as a back flip. The float uses rot/2, which matches how it turns.
-					currentRotation = (int)(currentRotation + rot/2);
+					currentRotationRest += rot/2;
 				}
 				else{
-					currentRotation = (int)(currentRotation + rot);
+					currentRotationRest += rot;
 				}
+				currentRotation += (int)currentRotationRest;
+				currentRotationRest -= (int)currentRotationRest;
 				if(rot > 0){
 					if(rotateSide == 1){
 						currentRotation = 0;
+						currentRotationRest = 0;
 					}
 					rotateSide = 0;
 				}
 				else{
 					if(rotateSide == 0){
 						currentRotation = 0;
+						currentRotationRest = 0;
 					}
 					rotateSide = 1;
 				}
@@ -688,8 +696,8 @@ public partial class SpriteScript : MonoBehaviour {
 					currentRotation = 0;
 				}
 
-				// These nbFlip and nbBackFlip checks are in one else-if chain, so while nbFlip
-				// holds one of its values the back-flip achievements aren't checked that frame.
+				// The nbFlip and nbBackFlip checks are in separate else-if chains, so both are
+				// checked every frame.
 				if(nbFlip == 1){
 					StartCoroutine(achievManager.setAchievement("looping_1"));
 				}
@@ -699,7 +707,7 @@ public partial class SpriteScript : MonoBehaviour {
 				else if(nbFlip == 10){
 					StartCoroutine(achievManager.setAchievement("looping_3"));
 				}
-				else if(nbBackFlip == 1){
+				if(nbBackFlip == 1){
 					StartCoroutine(achievManager.setAchievement("inverse_looping_1"));
 				}
 				else if(nbBackFlip == 5){
