@@ -63,11 +63,16 @@ public class achievementManager : MonoBehaviour
 	
 
 		
-		// Falls back to the bundled resource when online loading is off or there is no network.
+		// Falls back to the bundled resource when online loading is off, there is no network or the
+		// download fails.
 		if(getDataOnline && Application.internetReachability != NetworkReachability.NotReachable){
 			WWW onlineParameter = new WWW("http://www.studio.example/files/monkey/LearnToFlyTemp/achievements.xml");
 			yield return onlineParameter;
 			achievementData = onlineParameter.text;
+			if(!string.IsNullOrEmpty(onlineParameter.error) || string.IsNullOrEmpty(achievementData)){
+				TextAsset parameters = (TextAsset)Resources.Load( "XML/achievements" , typeof(TextAsset) );
+				achievementData = parameters.text;
+			}
 		}
 		else
 		{
