@@ -17,6 +17,7 @@ public class downloader : MonoBehaviour {
 	int read; 
 	float percent;
 	bool isDownloading;
+	bool connectionClosed;
 	string loadingText;
 	int isAllreadyDownloaded;
 	void Awake(){
@@ -77,7 +78,17 @@ public class downloader : MonoBehaviour {
 			Debug.Log(header);
 			
 			Regex regex = new Regex(@"(?<=Content-Length:\s)\d+", RegexOptions.IgnoreCase);
-			contentLength = uint.Parse(regex.Match(header).Value);
+			Match lengthMatch = regex.Match(header);
+			if (!Regex.IsMatch(header, @"^HTTP/\d\.\d\s+200\b") || !lengthMatch.Success) {
+				isDownloading = false;
+				client.Close();
+				if (PlayerPrefs.GetInt("playFirstTime") == 0)
+					Application.LoadLevel("Game");
+				else
+					Application.LoadLevel("newMap");
+				return;
+			}
+			contentLength = uint.Parse(lengthMatch.Value);
 			
 			fileStream = new FileStream(Application.persistentDataPath+"/download.mp4", FileMode.Create);
 		}else{
@@ -90,11 +101,13 @@ public class downloader : MonoBehaviour {
 	void FixedUpdate(){
 		if (isDownloading) {
 			byte[] buffer = new byte[0x40000];
-			if (n < contentLength) {
+			if (n < contentLength && !connectionClosed) {
 				if (networkStream.DataAvailable) {
 					read = (int)networkStream.Read (buffer, 0, buffer.Length);
 					n += read;
 					fileStream.Write (buffer, 0, read);
+				} else if (client.Poll (0, SelectMode.SelectRead) && client.Available == 0) {
+					connectionClosed = true;
 				}
                 
                                 percent = Mathf.Floor(((float)n/contentLength)*100f);
