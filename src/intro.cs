@@ -101,7 +101,6 @@ public class intro : MonoBehaviour {
 			txtCheat.text = "cheat OFF";
 		}
 		GameObject.Find("timeManager").SendMessage("getTime");
-		scFacebook = (facebookAPI)GameObject.Find("FACEBOOK").GetComponent(typeof(facebookAPI));
 
 		fade = GameObject.Find("fade");
 
@@ -178,6 +177,7 @@ public class intro : MonoBehaviour {
 		if(!fb){
 			fb = (GameObject)Instantiate(Resources.Load("prefabs/FacebookAPI/FACEBOOK",typeof(GameObject)),Vector3.zero,Quaternion.identity);
 		}
+		scFacebook = (facebookAPI)fb.GetComponent(typeof(facebookAPI));
 
 
 
