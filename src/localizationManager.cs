@@ -34,17 +34,17 @@ public class localizationManager : MonoBehaviour
         {
             WWW onlineParameter = new WWW("http://www.studio.example/files/game/localization_" + language + ".xml");
             yield return onlineParameter;
-            // On any download error, falls back to the English file; a failed fallback still
-            // yields its text.
+            // On any download error, falls back to the English file; if that also fails, the
+            // bundled file is used.
             if (onlineParameter.error != null)
             {
                 onlineParameter = new WWW("http://www.studio.example/files/game/localization_English.xml");
                 yield return onlineParameter;
             }
 
-            localizationData = onlineParameter.text;
+            localizationData = onlineParameter.error == null ? onlineParameter.text : null;
         }
-        else
+        if (localizationData == null)
         {
             TextAsset textAssetResource = (TextAsset)Resources.Load("XML/localization_" + language, typeof(TextAsset));
             if (textAssetResource == null)
