@@ -983,6 +983,7 @@ public class mapScript : MonoBehaviour
 	public virtual IEnumerator dailyGift()
 	{
 		giftAnimation = true;
+		giftGetted = false;
 		// Spawned far off-screen and moved to the centre only after its scale is zeroed, so it
 		// never shows at full size for a frame.
 		enveloppe = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/enveloppe", typeof(GameObject)), new Vector3(100f, 100f, 45f), Quaternion.identity);
@@ -1690,10 +1691,9 @@ public class mapScript : MonoBehaviour
 				else if (((GUIElement)btClassement.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onClassement)
 				{
 					StartCoroutine(buttonAnimation(btClassement));
-					// Closing the score screen from its own button also sets the achievement press
-					// flag.
-					onAchievement = true;
-					openAchiv17979 = true;
+					// Releasing the score button also clears the achievement press flag.
+					onAchievement = false;
+					openAchiv17979 = false;
 					onClassement = false;
 					return;
 				}
@@ -1780,6 +1780,7 @@ public class mapScript : MonoBehaviour
 						{
 							UnityEngine.Object.Destroy(GameObject.Find("achievement"));
 							inscreenName = "equipement";
+							openAchiv17979 = false;
 						}
 						StartCoroutine(buttonAnimation(listCategorieStuff[j]));
 						onEquip = -1;
@@ -2217,6 +2218,7 @@ public class mapScript : MonoBehaviour
 			iTween.MoveTo(containerGC, iTween.Hash("x", -0.2f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			iTween.MoveTo(containerAchievement, iTween.Hash("x", -0.014f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			UnityEngine.Object.Destroy(GameObject.Find("achievement"));
+			openAchiv17979 = false;
 			inscreenName = "diamondShop";
 			yield return new WaitForEndOfFrame();
 		}
@@ -2330,6 +2332,7 @@ public class mapScript : MonoBehaviour
 			iTween.MoveTo(containerGC, iTween.Hash("x", -0.2f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			iTween.MoveTo(containerAchievement, iTween.Hash("x", -0.014f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			UnityEngine.Object.Destroy(GameObject.Find("achievement"));
+			openAchiv17979 = false;
 			inscreenName = "coinShop";
 			yield return new WaitForEndOfFrame();
 		}
@@ -2383,6 +2386,7 @@ public class mapScript : MonoBehaviour
 			iTween.MoveTo(containerGC, iTween.Hash("x", -0.2f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			iTween.MoveTo(containerAchievement, iTween.Hash("x", -0.014f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			UnityEngine.Object.Destroy(GameObject.Find("achievement"));
+			openAchiv17979 = false;
 			inscreenName = "shop";
 			yield return new WaitForEndOfFrame();
 		}
