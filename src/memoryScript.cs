@@ -19,6 +19,8 @@ public class memoryScript : MonoBehaviour {
 	private bool gameReady = false;
 	private int tasRetourne = 0;
 	private bool inAnimation = false;
+	private bool tapPending = false;
+	private Vector3 tapPosition;
 	private string name1;
 	private string name2;
 	private string id1;
@@ -212,14 +214,23 @@ public class memoryScript : MonoBehaviour {
 		gameReady = true;
 	}
 	
+	public virtual void Update () {
+		if (Input.GetMouseButtonUp(0)) {
+			tapPending = true;
+			tapPosition = Input.mousePosition;
+		}
+	}
+
 	public virtual void FixedUpdate () {
 		RaycastHit hit;
+		bool tapped = tapPending;
+		tapPending = false;
 
 		// A tap counts only when the board is ready, no reveal is running and fewer than two piles
 		// are open.
 		if (gameReady && inAnimation == false && tasRetourne <2) {
-			if (Input.GetMouseButtonUp(0)) {
-				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			if (tapped) {
+				Ray ray = Camera.main.ScreenPointToRay(tapPosition);
 				if (Physics.Raycast(ray,out hit, 100)) {
 					// Hidden piles are already open or found, so tapping them again is ignored.
 					if(hit.collider.gameObject.GetComponent<Renderer>().enabled==true){
