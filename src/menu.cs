@@ -320,6 +320,7 @@ public class menu : MonoBehaviour
 	{
 		// Clears reactiveTuto on each step.
 		PlayerPrefs.SetInt("reactiveTuto", 0);
+		this.inAnimation = true;
 		GameObject ob = null;
 		this.popupTutorial = GameObject.Find("popupTutorial");
 		if ((bool)this.popupTutorial)
