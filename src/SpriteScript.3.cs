@@ -328,9 +328,15 @@ public partial class SpriteScript : MonoBehaviour
 	}
 	
 	
+	// A press seen by Update, kept for the next physics step.
+	private bool tapPending = false;
+	private Vector3 tapPosition;
+
 	public virtual void FixedUpdate ()
 	{
 		RaycastHit hit= new RaycastHit();
+		bool tapped = tapPending;
+		tapPending = false;
 		// Nothing moves or reads taps while the game is paused or a help popup is opening or
 		// showing.
 		if(Time.timeScale==0){return;}
@@ -338,10 +344,10 @@ public partial class SpriteScript : MonoBehaviour
 		{
 			return;
 		}
-		if (Input.GetMouseButtonDown (0))
+		if (tapped)
 		{
 			// Taps on the pause, shop and mission buttons must not also count as launch taps.
-			if(btPause.GetComponent<GUITexture>().HitTest(Input.mousePosition) || btPlus.GetComponent<GUITexture>().HitTest(Input.mousePosition) || btPlusDiamond.GetComponent<GUITexture>().HitTest(Input.mousePosition) || btMission.GetComponent<GUITexture>().HitTest(Input.mousePosition))
+			if(btPause.GetComponent<GUITexture>().HitTest(tapPosition) || btPlus.GetComponent<GUITexture>().HitTest(tapPosition) || btPlusDiamond.GetComponent<GUITexture>().HitTest(tapPosition) || btMission.GetComponent<GUITexture>().HitTest(tapPosition))
 			{
 				return;
 			}
@@ -449,7 +455,7 @@ public partial class SpriteScript : MonoBehaviour
 			}
 			
 
-			if (Input.GetMouseButtonDown (0) && barLaunch!=null && !inAnimation)
+			if (tapped && barLaunch!=null && !inAnimation)
 			{
 				//FOR ANALYTICS
 				CountTapLaunch++;

@@ -8,6 +8,10 @@ public partial class SpriteScript : MonoBehaviour {
 	// Update is run every frame.
 	public virtual void Update(){
 
+		if (Input.GetMouseButtonDown(0)){
+			tapPending = true;
+			tapPosition = Input.mousePosition;
+		}
 		// Keeps only the z part of the current quaternion, so any x or y tilt the physics added is
 		// dropped before this frame's logic reads the angle.
 		transform.rotation = new Quaternion(0,0,transform.rotation.z,transform.rotation.w);
