@@ -3,11 +3,31 @@ using Xunit;
 
 public class BootTests
 {
-	// J1: the loading scene loads texts, parameters and achievements, plays its flip-book and fades to "intro".
-	[Fact]
-	public void BootLoadsDataAndReachesIntro()
+	// J1: the loading scene loads texts, parameters and achievements, plays its flip-book and fades to "intro";
+	// with online data asked for and the data server failing, the bundled files are loaded instead.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void BootLoadsDataAndReachesIntro(bool onlineServerFailing)
 	{
-		World.BootToIntro();
+		World.Fresh();
+		using (LocalHttpServer server = new LocalHttpServer { Status = 404 })
+		{
+			if (onlineServerFailing)
+			{
+				((GameObject) Resources.Load("Prefabs/UI/localizationManager", typeof(GameObject))).GetComponent<localizationManager>().getDataOnline = true;
+				((GameObject) Resources.Load("Prefabs/UI/parameterManager", typeof(GameObject))).GetComponent<parameterManager>().getDataOnline = true;
+				((GameObject) Resources.Load("Prefabs/UI/achievementManager", typeof(GameObject))).GetComponent<achievementManager>().getDataOnline = true;
+				Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+				Host.MapHost("www.studio.example", server.Port);
+				Host.MapHost("www.studio-host.example", server.Port);
+				ShopScene.ServePromo("<promo activate=\"0\" endDate=\"\"/>");
+			}
+			Host.RegisterScene("loading", Boot.LoadingScene);
+			Host.LoadScene("loading");
+			Assert.True(Boot.RunToIntro(), "the boot never asked for scene intro");
+			Assert.Equal(onlineServerFailing ? 4 : 0, server.Requests);
+		}
 
 		localizationManager loca = World.Script<localizationManager>("localizationManager");
 		parameterManager param = World.Script<parameterManager>("parameterManager");
