@@ -150,6 +150,30 @@ public class ServerTests
 		finally { File.Delete(MoviePath); }
 	}
 
+	// A server on 127.0.0.1:80 answering one request with head, then the first `sent` bytes of body, then closing.
+	static TcpListener MovieServer(string head, byte[] body, int sent, Action<string> request)
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 80);
+		listener.Start();
+		new Thread(() =>
+		{
+			using (TcpClient c = listener.AcceptTcpClient())
+			{
+				NetworkStream s = c.GetStream();
+				StringBuilder asked = new StringBuilder();
+				while (!asked.ToString().EndsWith("\r\n\r\n"))
+					asked.Append((char) s.ReadByte());
+				request(asked.ToString());
+				byte[] header = Encoding.ASCII.GetBytes(head + "\r\nConnection: close\r\n\r\n");
+				s.Write(header, 0, header.Length);
+				s.Write(body, 0, sent);
+				s.Flush();
+				Thread.Sleep(200);
+			}
+		}) { IsBackground = true }.Start();
+		return listener;
+	}
+
 	// J39: online the movie is fetched over HTTP (the downloader's own client, port 80, from a server on
 	// 127.0.0.1) with its progress shown, saved, marked as downloaded and played. 97 bytes is a size at which
 	// the float percentage of a complete file used to come out at 99.
@@ -159,26 +183,8 @@ public class ServerTests
 		byte[] movie = new byte[97];
 		for (int i = 0; i < movie.Length; i++)
 			movie[i] = (byte) (i * 7);
-		TcpListener listener = new TcpListener(IPAddress.Loopback, 80);
-		listener.Start();
 		string request = null;
-		Thread serve = new Thread(() =>
-		{
-			using (TcpClient c = listener.AcceptTcpClient())
-			{
-				NetworkStream s = c.GetStream();
-				StringBuilder head = new StringBuilder();
-				while (!head.ToString().EndsWith("\r\n\r\n"))
-					head.Append((char) s.ReadByte());
-				request = head.ToString();
-				byte[] header = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + movie.Length + "\r\nConnection: close\r\n\r\n");
-				s.Write(header, 0, header.Length);
-				s.Write(movie, 0, movie.Length);
-				s.Flush();
-				Thread.Sleep(200);
-			}
-		}) { IsBackground = true };
-		serve.Start();
+		TcpListener listener = MovieServer("HTTP/1.1 200 OK\r\nContent-Length: " + movie.Length, movie, movie.Length, r => request = r);
 		GameObject go = Downloader("127.0.0.1");
 		GUIText progress = go.GetComponent<GUIText>();
 		string uri = go.GetComponent<downloader>().uri;
@@ -196,6 +202,35 @@ public class ServerTests
 			Assert.Equal(1, PlayerPrefs.GetInt("videoDownloaded"));
 			Assert.All(Host.SceneLoads, s => Assert.Equal("Demo_FullScreen", s));
 			Assert.Null(GameObject.Find("musicIntro"));
+			Assert.Empty(Host.Exceptions);
+		}
+		finally
+		{
+			listener.Stop();
+			File.Delete(MoviePath);
+		}
+	}
+
+	// J39: a movie the server refuses, sends without its length, or cuts short is not kept as downloaded,
+	// and the game goes on to the map.
+	[Theory]
+	[InlineData("HTTP/1.1 404 Not Found\r\nContent-Length: 97", 97)]
+	[InlineData("HTTP/1.1 200 OK", 97)]
+	[InlineData("HTTP/1.1 200 OK\r\nContent-Length: 97", 40)]
+	public void VideoDownloadFailingGoesOnToTheMap(string head, int sent)
+	{
+		TcpListener listener = MovieServer(head, new byte[97], sent, r => { });
+		GameObject go = Downloader("127.0.0.1");
+		PlayerPrefs.SetInt("playFirstTime", 1);
+		Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		try
+		{
+			go.SetActive(true);
+			// The server closes 0.2 s (real time) after sending.
+			Assert.True(Host.RunUntil(() => { Thread.Sleep(2); return Host.SceneLoads.Count > 0; }, 500));
+
+			Assert.Equal(new[] { "newMap" }, Host.SceneLoads);
+			Assert.Equal(0, PlayerPrefs.GetInt("videoDownloaded"));
 			Assert.Empty(Host.Exceptions);
 		}
 		finally
