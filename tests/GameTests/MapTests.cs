@@ -151,7 +151,9 @@ public class MapTests
 		Host.Seconds(0.5f);
 		Assert.Equal("", map.inscreenName);
 
-		// A drag to the right moves the map left, down to its bound at x = -1.
+		// A drag to the right (after a tap on the score button) moves the map left, down to its bound at x = -1.
+		Host.Tap(map.btClassement.GetComponent<GUITexture>());
+		Host.Seconds(0.5f);
 		MapScene.LookAt(new Vector3(4f, 0f, 5f));
 		Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
 		Host.Press(from);
@@ -239,6 +241,17 @@ public class MapTests
 		Prime31.androidLocalNotif.Notification note = Prime31.androidLocalNotif.scheduled.Single();
 		Assert.Equal(12 * 3600, note.secondsFromNow);
 		Assert.Equal(World.Script<localizationManager>("localizationManager").getTextLocalized("localization_427"), note.text);
+
+		// Back from the background 12 hours later, in the same scene: the next envelope opens too.
+		MapScene.ServeClock("2024-03-02 09:00:00");
+		Host.Pause(true);
+		Host.Pause(false);
+		Assert.True(Host.RunUntil(() => GameObject.Find("enveloppe(Clone)") != null, 50));
+		Host.Seconds(0.6f);
+		Host.Tap(GameObject.Find("enveloppe(Clone)").transform.GetChild(0).GetComponent<GUITexture>());
+		Host.Seconds(2f);
+		Assert.Null(GameObject.Find("enveloppe(Clone)"));
+		Assert.NotNull(GameObject.Find("popupGift"));
 		Assert.Empty(Host.Exceptions);
 	}
 
