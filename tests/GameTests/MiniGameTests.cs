@@ -115,6 +115,8 @@ public class MiniGameTests
 	public void MemoryFourPairsPayCoinsAndTicketAndHomeGoesToMap()
 	{
 		StartMemory();
+		// A physics step every 0.03 s, so some frames (0.02 s) run none: a tap then must still count.
+		Time.fixedDeltaTime = 0.03f;
 		string[] board = MemoryBoard();
 		Assert.Single(board, "chaussure");
 

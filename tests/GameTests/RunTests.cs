@@ -61,9 +61,13 @@ public class RunTests
 		Assert.Equal(World.Script<parameterManager>("parameterManager").textTapote, s.txtTapote.GetComponent<GUIText>().text);
 		Assert.Equal("scrambleCamera", Camera.main.transform.parent.name);
 
+		// A physics step every 0.03 s, so some frames (0.02 s) run none: every tap must still count.
+		Time.fixedDeltaTime = 0.03f;
 		for (int i = 0; i < 5; i++)
 			Host.TapAt(GameScene.Elsewhere);
+		Host.Frame();
 		Assert.Equal(1.75f, s.speed, 3);
+		Time.fixedDeltaTime = 0.02f;
 		Assert.Null(s.finger);
 		Host.Seconds(2f);
 		Assert.True(s.transform.position.x < -15f);
