@@ -287,7 +287,7 @@ public class AchievementTests
 		Assert.Equal(1, PlayerPrefs.GetInt("challengeActif"));
 		Assert.Equal(code, PlayerPrefs.GetString("challengeToDo"));
 
-		PlayerPrefs.SetInt(code, 1);   // what the run's end writes for a challenge done (SpriteScript.7.cs:452-458)
+		PlayerPrefs.SetInt(code, 1);   // what the run's end writes for a challenge done (SpriteScript.EndOfRun.cs:456-458)
 		TapChallengeIsland();
 		TapYes();
 		Host.Seconds(2f);
@@ -351,7 +351,7 @@ public class AchievementTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip (SpriteScript.5.cs:739): in flight the run reports its speed to an active speed challenge, which must
+	// Slip (SpriteScript.Update.cs:751): in flight the run reports its speed to an active speed challenge, which must
 	// take it as an int and fill the gauge once the speed reaches the goal.
 	[Fact]
 	public void SpeedChallengeProgressesDuringTheRun()
