@@ -174,17 +174,17 @@ public class mapScript : MonoBehaviour
 
 	private bool scrollEnable = true;
 
-	private bool ScrollFix17979;
+	private bool ScrollFix;
 
-	private Vector2 oldMousePos17979;
+	private Vector2 oldMousePos;
 
-	private Vector2 mousePos17979;
+	private Vector2 mousePos;
 
-	private float deltaMousePos17979;
+	private float deltaMousePos;
 
-	private float swipeScrollDistancePer17979 = 0.07f;
+	private float swipeScrollDistancePer = 0.07f;
 
-	private bool openAchiv17979;
+	private bool openAchiv;
 
 	public bool inAnimation;
 
@@ -296,19 +296,19 @@ public class mapScript : MonoBehaviour
 
 	private MainAnalytics mainAnalytics;
 
-	public bool scrollFix17979
+	public bool scrollFix
 	{
 		get
 		{
-			if (openAchiv17979)
+			if (openAchiv)
 			{
 				return false;
 			}
-			return ScrollFix17979;
+			return ScrollFix;
 		}
 		set
 		{
-			ScrollFix17979 = value;
+			ScrollFix = value;
 		}
 	}
 
@@ -320,8 +320,8 @@ public class mapScript : MonoBehaviour
 	{
 		// Movement under this many pixels between press and release counts as a tap, not a swipe.
 		// At 7% of a 1920-pixel-high screen that is 134.4 pixels.
-		deltaMousePos17979 = (float)Screen.height * swipeScrollDistancePer17979;
-		scrollFix17979 = true;
+		deltaMousePos = (float)Screen.height * swipeScrollDistancePer;
+		scrollFix = true;
 		GameObject musicIntro = GameObject.Find("musicIntro");
 		// A leftover intro music object is removed so it does not play over the map music that
 		// Start may create.
@@ -1478,7 +1478,7 @@ public class mapScript : MonoBehaviour
 			else if (Input.GetMouseButtonDown(0))
 			{
 				// The press position is kept for the tap-or-swipe test at the end of this method.
-				oldMousePos17979 = Input.mousePosition;
+				oldMousePos = Input.mousePosition;
 				// During a tutorial only the tutorial's next button can be pressed.
 				if (inTutorial)
 				{
@@ -1530,9 +1530,9 @@ public class mapScript : MonoBehaviour
 					if (((GUIElement)btAchievement.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onAchievement && inscreenName != "achievement" && inscreenName != "score" && scrollEnable)
 					{
 						// Opening achievements turns off the drag-and-tap fix until
-						// closeAchievement clears openAchiv17979.
-						openAchiv17979 = true;
-						scrollFix17979 = false;
+						// closeAchievement clears openAchiv.
+						openAchiv = true;
+						scrollFix = false;
 						onAchievement = true;
 						return;
 					}
@@ -1617,7 +1617,7 @@ public class mapScript : MonoBehaviour
 							if (onEquip == -1)
 							{
 								// Stops the press from also dragging the map.
-								scrollFix17979 = false;
+								scrollFix = false;
 								onEquip = i;
 								return;
 							}
@@ -1642,8 +1642,8 @@ public class mapScript : MonoBehaviour
 			else if (Input.GetMouseButtonUp(0))
 			{
 				// The release position finishes the tap-or-swipe test at the end of this method.
-				mousePos17979 = Input.mousePosition;
-				scrollFix17979 = true;
+				mousePos = Input.mousePosition;
+				scrollFix = true;
 				scrollManuel = false;
 				if (inTutorial && ((GUIElement)btNextTuto.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onNextTuto)
 				{
@@ -1693,7 +1693,7 @@ public class mapScript : MonoBehaviour
 					StartCoroutine(buttonAnimation(btClassement));
 					// Releasing the score button also clears the achievement press flag.
 					onAchievement = false;
-					openAchiv17979 = false;
+					openAchiv = false;
 					onClassement = false;
 					return;
 				}
@@ -1701,7 +1701,7 @@ public class mapScript : MonoBehaviour
 				{
 					StartCoroutine(buttonAnimation(btAchievement));
 					onAchievement = false;
-					openAchiv17979 = true;
+					openAchiv = true;
 					return;
 				}
 				else if (((GUIElement)pin0.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onPin0)
@@ -1780,7 +1780,7 @@ public class mapScript : MonoBehaviour
 						{
 							UnityEngine.Object.Destroy(GameObject.Find("achievement"));
 							inscreenName = "equipement";
-							openAchiv17979 = false;
+							openAchiv = false;
 						}
 						StartCoroutine(buttonAnimation(listCategorieStuff[j]));
 						onEquip = -1;
@@ -1790,7 +1790,7 @@ public class mapScript : MonoBehaviour
 					onEquip = -1;
 				}
 			}
-			else if (scrollManuel && !shopOpen && !SCROLLOFF && scrollFix17979)
+			else if (scrollManuel && !shopOpen && !SCROLLOFF && scrollFix)
 			{
 				Vector3 worldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				// The drag is done on the world x/z plane; z maps to the map's local y, and -10 is
@@ -1874,10 +1874,10 @@ public class mapScript : MonoBehaviour
 					base.transform.localPosition = lissageMap;
 				}
 			}
-			// A press and release closer than deltaMousePos17979 count as a tap and are passed to
+			// A press and release closer than deltaMousePos count as a tap and are passed to
 			// balloons and map objects. The positions are only updated on press and release, so
 			// this check runs on other frames as well.
-			if (deltaMousePos17979 > (oldMousePos17979 - mousePos17979).magnitude)
+			if (deltaMousePos > (oldMousePos - mousePos).magnitude)
 			{
 				if (ballonCreated)
 				{
@@ -2069,7 +2069,7 @@ public class mapScript : MonoBehaviour
 		}
 		inAnimation = false;
 		scrollEnable = true;
-		openAchiv17979 = false;
+		openAchiv = false;
 		if (PlayerPrefs.GetInt("distance_1") == 2 && PlayerPrefs.GetInt("tutoDiamond") < 1)
 		{
 			PlayerPrefs.SetInt("tutoDiamond", 1);
@@ -2218,7 +2218,7 @@ public class mapScript : MonoBehaviour
 			iTween.MoveTo(containerGC, iTween.Hash("x", -0.2f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			iTween.MoveTo(containerAchievement, iTween.Hash("x", -0.014f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			UnityEngine.Object.Destroy(GameObject.Find("achievement"));
-			openAchiv17979 = false;
+			openAchiv = false;
 			inscreenName = "diamondShop";
 			yield return new WaitForEndOfFrame();
 		}
@@ -2332,7 +2332,7 @@ public class mapScript : MonoBehaviour
 			iTween.MoveTo(containerGC, iTween.Hash("x", -0.2f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			iTween.MoveTo(containerAchievement, iTween.Hash("x", -0.014f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			UnityEngine.Object.Destroy(GameObject.Find("achievement"));
-			openAchiv17979 = false;
+			openAchiv = false;
 			inscreenName = "coinShop";
 			yield return new WaitForEndOfFrame();
 		}
@@ -2386,7 +2386,7 @@ public class mapScript : MonoBehaviour
 			iTween.MoveTo(containerGC, iTween.Hash("x", -0.2f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			iTween.MoveTo(containerAchievement, iTween.Hash("x", -0.014f, "easeType", "linear", "islocal", true, "time", 0.2f));
 			UnityEngine.Object.Destroy(GameObject.Find("achievement"));
-			openAchiv17979 = false;
+			openAchiv = false;
 			inscreenName = "shop";
 			yield return new WaitForEndOfFrame();
 		}
