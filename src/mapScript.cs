@@ -440,8 +440,7 @@ public class mapScript : MonoBehaviour
 			GameObject musicMap = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/musicMap", typeof(GameObject)), Vector3.zero, Quaternion.identity);
 			musicMap.name = "musicMap";
 		}
-		GameObject musicIntrosc = GameObject.Find("FACEBOOK");
-		scFacebook = musicIntrosc.GetComponent(typeof(facebookAPI)) as facebookAPI;
+		scFacebook = GameObject.Find("FACEBOOK").GetComponent(typeof(facebookAPI)) as facebookAPI;
 		setMoney(PlayerPrefs.GetInt("money"), true);
 		setDiamond(PlayerPrefs.GetInt("diamond"), true);
 		// mapPathLength, hashMap and the gift and video delays are read from paramManager, so
