@@ -51,46 +51,46 @@ public class pickaxeScript : MonoBehaviour
 		GameObject gameObject = GameObject.Find("musicIntro");
 		if (gameObject)
 			UnityEngine.Object.Destroy(gameObject);
-		GameObject gameObject1 = GameObject.Find("popupManager");
-		if (!(bool) gameObject1)
+		GameObject popupObject = GameObject.Find("popupManager");
+		if (!popupObject)
 	
 		{
-			gameObject1 = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/popupManager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
-			gameObject1.name = "popupManager";
+			popupObject = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/popupManager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
+			popupObject.name = "popupManager";
 		}
-		GameObject gameObject2 = GameObject.Find("achievementManager");
-		if (!(bool) gameObject2)
+		GameObject achievementObject = GameObject.Find("achievementManager");
+		if (!achievementObject)
 	
 		{
-			gameObject2 = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/achievementManager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
-			gameObject2.name = "achievementManager";
+			achievementObject = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/achievementManager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
+			achievementObject.name = "achievementManager";
 		}
-		GameObject gameObject3 = GameObject.Find("parameterManager");
-		if (!(bool) gameObject3)
+		GameObject parameterObject = GameObject.Find("parameterManager");
+		if (!parameterObject)
 	
 		{
-			gameObject3 = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/parameterManager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
-			gameObject3.name = "parameterManager";
+			parameterObject = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/parameterManager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
+			parameterObject.name = "parameterManager";
 		}
-		GameObject gameObject4 = GameObject.Find("actionManager");
-		if (!(bool) gameObject4)
+		GameObject actionObject = GameObject.Find("actionManager");
+		if (!actionObject)
 	
 		{
-			gameObject4 = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/actionManager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
-			gameObject4.name = "actionManager";
+			actionObject = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/actionManager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
+			actionObject.name = "actionManager";
 		}
-		GameObject gameObject5 = GameObject.Find("FACEBOOK");
-		if (!(bool) gameObject5)
+		GameObject facebookObject = GameObject.Find("FACEBOOK");
+		if (!facebookObject)
 	
 		{
-			gameObject5 = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("prefabs/FacebookAPI/FACEBOOK", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
+			facebookObject = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("prefabs/FacebookAPI/FACEBOOK", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
 		}
-		GameObject gameObject6 = GameObject.Find("IAPmanager");
-		if (!(bool) gameObject6)
+		GameObject iapObject = GameObject.Find("IAPmanager");
+		if (!iapObject)
 	
 		{
-			gameObject6 = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/IAPmanager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
-			gameObject6.name = "IAPmanager";
+			iapObject = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/UI/IAPmanager", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
+			iapObject.name = "IAPmanager";
 		}
 		// Relies on the managers above and on localizationManager and timeManager already
 		// existing; Find returns null otherwise and these lines throw.
@@ -117,8 +117,8 @@ public class pickaxeScript : MonoBehaviour
 		if (PlayerPrefs.GetInt("sound") > 0)
 	
 		{
-			GameObject gameObject4 = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/musicMinigame", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
-			gameObject4.name = "musicMinigame";
+			GameObject music = (GameObject) UnityEngine.Object.Instantiate((GameObject) Resources.Load("Prefabs/musicMinigame", typeof(GameObject)), new Vector3(0f, 0f, 0f), Quaternion.identity);
+			music.name = "musicMinigame";
 		}
 		setMoney(PlayerPrefs.GetInt("money"), true);
 		setDiamond(PlayerPrefs.GetInt("diamond"));
@@ -159,15 +159,15 @@ public class pickaxeScript : MonoBehaviour
 	/// </summary>
 	public virtual void countdown()
 	{
-		int num3 = (int) (timeTotal - (Time.time - this.initTime));
-		if (num3 < 0)
+		int secondsLeft = (int) (timeTotal - (Time.time - this.initTime));
+		if (secondsLeft < 0)
 	
 		{
-			num3 = 0;
+			secondsLeft = 0;
 		}
-		timerText.text = num3 + "s";
-		timerOmbreText.text = num3 + "s";
-		if (num3 <= 0)
+		timerText.text = secondsLeft + "s";
+		timerOmbreText.text = secondsLeft + "s";
+		if (secondsLeft <= 0)
 	
 		{
 			gameReady = false;
@@ -176,7 +176,7 @@ public class pickaxeScript : MonoBehaviour
 		else
 		{
 			// timeLeft keeps the last positive value, so after a timeout it is 1, not 0.
-			timeLeft = num3;
+			timeLeft = secondsLeft;
 		}
 	}
 
@@ -277,39 +277,39 @@ public class pickaxeScript : MonoBehaviour
 	/// </summary>
 	public virtual void setItem()
 	{
-		float num3 = UnityEngine.Random.Range(0f, 100f);
-		float num4 = (float) hashPickaxe["dropPiece"];
-		float num5 = (float) hashPickaxe["dropCoffre"];
-		float num6 = (float) hashPickaxe["dropTicket"];
-		float num7 = (float) hashPickaxe["dropThermo"];
-		float num8 = (float) hashPickaxe["dropPlume"];
-		float num9 = (float) hashPickaxe["dropSeche"];
-		if (num3 <= num4)
+		float roll = UnityEngine.Random.Range(0f, 100f);
+		float dropPiece = (float) hashPickaxe["dropPiece"];
+		float dropCoffre = (float) hashPickaxe["dropCoffre"];
+		float dropTicket = (float) hashPickaxe["dropTicket"];
+		float dropThermo = (float) hashPickaxe["dropThermo"];
+		float dropPlume = (float) hashPickaxe["dropPlume"];
+		float dropSeche = (float) hashPickaxe["dropSeche"];
+		if (roll <= dropPiece)
 
 		{
 			objectName = "piece";
 		}
-		else if (num3 > num4 && num3 <= num4 + num5)
+		else if (roll > dropPiece && roll <= dropPiece + dropCoffre)
 
 		{
 			objectName = "coffre";
 		}
-		else if (num3 > num4 + num5 && num3 <= num4 + num5 + num6)
+		else if (roll > dropPiece + dropCoffre && roll <= dropPiece + dropCoffre + dropTicket)
 
 		{
 			objectName = "ticket";
 		}
-		else if (num3 > num4 + num5 + num6 && num3 <= num4 + num5 + num6 + num7)
+		else if (roll > dropPiece + dropCoffre + dropTicket && roll <= dropPiece + dropCoffre + dropTicket + dropThermo)
 
 		{
 			objectName = "thermo";
 		}
-		else if (num3 > num4 + num5 + num6 + num7 && num3 <= num4 + num5 + num6 + num7 + num8)
+		else if (roll > dropPiece + dropCoffre + dropTicket + dropThermo && roll <= dropPiece + dropCoffre + dropTicket + dropThermo + dropPlume)
 
 		{
 			objectName = "plume";
 		}
-		else if (num3 > num4 + num5 + num6 + num7 + num8 && num3 <= num4 + num5 + num6 + num7 + num8 + num9)
+		else if (roll > dropPiece + dropCoffre + dropTicket + dropThermo + dropPlume && roll <= dropPiece + dropCoffre + dropTicket + dropThermo + dropPlume + dropSeche)
 
 		{
 			objectName = "seche";
