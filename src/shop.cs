@@ -260,10 +260,8 @@ public class shop : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("localizationManager");
-		locaManager = (localizationManager)gameObject.GetComponent(typeof(localizationManager));
-		GameObject gameObject2 = GameObject.Find("parameterManager");
-		paramManager = (parameterManager)gameObject2.GetComponent(typeof(parameterManager));
+		locaManager = (localizationManager)GameObject.Find("localizationManager").GetComponent(typeof(localizationManager));
+		paramManager = (parameterManager)GameObject.Find("parameterManager").GetComponent(typeof(parameterManager));
 		coinBarre = GameObject.Find("coinBarre");
 		fuelQuantity = PlayerPrefs.GetFloat("fuelQuantity");
 		powerRampeLeft = PlayerPrefs.GetFloat("powerRampeLeft");
@@ -319,14 +317,10 @@ public class shop : MonoBehaviour
 		for (int i = 0; i < itemList.Count; i++)
 		{
 			GameObject gameObject = itemList[i];
-			Transform transform = gameObject.transform;
-			Vector3 position = gameObject.transform.position;
-			transform.SetPositionZ(position.z + (float)d);
+			gameObject.transform.SetPositionZ(gameObject.transform.position.z + (float)d);
 			foreach (Transform item in gameObject.transform)
 			{
-				Transform transform2 = item;
-				Vector3 position2 = item.position;
-				transform2.SetPositionZ(position2.z + (float)d);
+				item.SetPositionZ(item.position.z + (float)d);
 			}
 		}
 		// A positive depth raises the items above the tutorial overlay and enables swiping for the
@@ -364,25 +358,25 @@ public class shop : MonoBehaviour
 		int i = 0;
 		while (i < l)
 		{
-			Hashtable hashtable = (Hashtable)hashShopItem[i + string.Empty];
-			Vector3 vector = new Vector3(spaceBetweenItem * (float)i, 0f, 1f);
+			Hashtable itemData = (Hashtable)hashShopItem[i + string.Empty];
+			Vector3 position = new Vector3(spaceBetweenItem * (float)i, 0f, 1f);
 			GameObject gameObject = UnityEngine.Object.Instantiate(obItemShop, new Vector3(100f, 100f, 0f), Quaternion.identity);
 			foreach (Transform item in gameObject.transform)
 			{
 				if (item.name == "image")
 				{
-					item.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("Images/items_shop_HD/item_" + t + "_" + hashtable["asset"], typeof(Texture2D));
+					item.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("Images/items_shop_HD/item_" + t + "_" + itemData["asset"], typeof(Texture2D));
 				}
 			}
 			gameObject.name = "item_" + i;
 			gameObject.transform.parent = containerItem.transform;
-			gameObject.transform.localPosition = vector;
+			gameObject.transform.localPosition = position;
 			gameObject.SendMessage("init", i);
 			if (i == 0)
 			{
 				gameObject.SendMessage("select");
 			}
-			gameObject.SendMessage("myData", hashtable);
+			gameObject.SendMessage("myData", itemData);
 			this.itemList.Add(gameObject);
 			i++;
 		}
@@ -392,8 +386,7 @@ public class shop : MonoBehaviour
 		containerItem.BroadcastMessage("updateEtat", param);
 		// The saved id_ value indexes itemList directly. The default value of 2 written in Awake
 		// assumes each category has at least three items.
-		GameObject gameObject2 = itemList[idEquipedItem];
-		gameObject2.SendMessage("select");
+		itemList[idEquipedItem].SendMessage("select");
 		lissage = containerItem.transform.position.x;
 		setFiche(idEquipedItem);
 		// This sets the left scroll bound. With 10 items, spacing 0.2 and a start x of 0.5,
@@ -560,7 +553,7 @@ public class shop : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = false;
+		bool inTutorial = false;
 		if (SceneManager.GetActiveScene().name == "newMap")
 		{
 			if (inAnimation || Time.timeScale == 0f || mainMapScript.inAnimation)
@@ -572,42 +565,42 @@ public class shop : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int tab = 0;
 		if (Input.GetMouseButtonDown(0) && !inAnimation)
 		{
-			flag = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.inTutorial : mainMapScript.inTutorial);
-			Vector3 vector = Camera.main.ScreenToViewportPoint(Input.mousePosition);
+			inTutorial = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.inTutorial : mainMapScript.inTutorial);
+			Vector3 viewportPoint = Camera.main.ScreenToViewportPoint(Input.mousePosition);
 			// The bottom strip of the viewport (x from 0.15 to 0.85, y below 0.3) is the swipe
 			// area for the item list. It is disabled on the ramp page.
-			if (vector.x > 0.15f && vector.x < 0.85f && vector.y > 0f && vector.y < 0.3f && typeShop != "rampe")
+			if (viewportPoint.x > 0.15f && viewportPoint.x < 0.85f && viewportPoint.y > 0f && viewportPoint.y < 0.3f && typeShop != "rampe")
 			{
 				// During a tutorial, swiping is blocked unless changeItemDepth has made the list
 				// scrollable. Taps outside the list are also ignored, further down.
-				if (!scrollable && flag)
+				if (!scrollable && inTutorial)
 				{
 					return;
 				}
-				Vector3 vector2 = new Vector3(vector.x, vector.y, base.transform.position.z);
+				Vector3 pressPoint = new Vector3(viewportPoint.x, viewportPoint.y, base.transform.position.z);
 				// This stores the offset between the pointer and the container, so dragging keeps
 				// the item under the finger instead of jumping.
-				initScrollX = vector2.x - containerItem.transform.position.x;
-				initClicVector = vector2;
+				initScrollX = pressPoint.x - containerItem.transform.position.x;
+				initClicVector = pressPoint;
 				scrolling = true;
 			}
 			else
 			{
-				if (flag)
+				if (inTutorial)
 				{
 					return;
 				}
-				num = 0;
-				while (num < listCategorieShop.Length)
+				tab = 0;
+				while (tab < listCategorieShop.Length)
 				{
-					if (((GUIElement)listCategorieShop[num].GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (((GUIElement)listCategorieShop[tab].GetComponent<GUITexture>()).HitTest(Input.mousePosition))
 					{
-						onBtn = num;
+						onBtn = tab;
 					}
-					num++;
+					tab++;
 				}
 				if (typeShop == "rampe")
 				{
@@ -638,8 +631,8 @@ public class shop : MonoBehaviour
 			}
 			else
 			{
-				flag = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.inTutorial : mainMapScript.inTutorial);
-				if (flag)
+				inTutorial = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.inTutorial : mainMapScript.inTutorial);
+				if (inTutorial)
 				{
 					return;
 				}
@@ -651,13 +644,11 @@ public class shop : MonoBehaviour
 					{
 						for (int j = 0; j < listCategorieShop.Length; j++)
 						{
-							Transform transform = listCategorieShop[j].transform;
-							transform.SetLocalPositionZ(0f);
+							listCategorieShop[j].transform.SetLocalPositionZ(0f);
 							listCategorieShop[j].GetComponent<GUITexture>().texture = ongletUnselected;
 						}
 						listCategorieShop[i].GetComponent<GUITexture>().texture = ongletSelected;
-						Transform transform2 = listCategorieShop[i].transform;
-						transform2.SetLocalPositionZ(3f);
+						listCategorieShop[i].transform.SetLocalPositionZ(3f);
 						switchShop(i);
 						currentCat = onBtn;
 						onBtn = -1;
@@ -697,9 +688,9 @@ public class shop : MonoBehaviour
 			// prox is the item index nearest the current container position, negated: x = 0.5 - i
 			// * spaceBetweenItem gives prox = -i. selectedItem always stores Mathf.Abs(prox).
 			prox = Mathf.RoundToInt((containerItem.transform.position.x - 0.5f) / spaceBetweenItem);
-			Vector3 vector4 = Camera.main.ScreenToViewportPoint(Input.mousePosition);
-			Vector3 vector5 = new Vector3(vector4.x, vector4.y, base.transform.position.z);
-			lissage = Mathf.SmoothDamp(lissage, vector5.x - initScrollX, ref zVelocity, 0.1f);
+			Vector3 pointer = Camera.main.ScreenToViewportPoint(Input.mousePosition);
+			Vector3 pointerPoint = new Vector3(pointer.x, pointer.y, base.transform.position.z);
+			lissage = Mathf.SmoothDamp(lissage, pointerPoint.x - initScrollX, ref zVelocity, 0.1f);
 			if (lissage < (float)(-lengthScroll))
 			{
 				lissage = -lengthScroll;
@@ -711,11 +702,11 @@ public class shop : MonoBehaviour
 				containerItem.transform.SetPositionX(lissage);
 			}
 			containerItem.transform.SetPositionX(lissage);
-			Vector3 vector6 = new Vector3(posEnd.x, posEnd.y, base.transform.position.z) - Camera.main.ScreenToViewportPoint(Input.mousePosition);
+			Vector3 flick = new Vector3(posEnd.x, posEnd.y, base.transform.position.z) - Camera.main.ScreenToViewportPoint(Input.mousePosition);
 			// Flick velocity is the squared pointer movement since the previous frame, scaled by
 			// 20. Its sign is opposite to the x-delta, so dragging left gives a negative
 			// magnitude.
-			magnitude = ((!(vector6.x > 0f)) ? (vector6.sqrMagnitude * 20f) : (0f - vector6.sqrMagnitude) * 20f);
+			magnitude = ((!(flick.x > 0f)) ? (flick.sqrMagnitude * 20f) : (0f - flick.sqrMagnitude) * 20f);
 			posEnd = Camera.main.ScreenToViewportPoint(Input.mousePosition);
 		}
 		else
@@ -785,8 +776,7 @@ public class shop : MonoBehaviour
 				{
 					containerItem.BroadcastMessage("unselect");
 					selectedItem = Mathf.Abs(prox);
-					GameObject gameObject2 = itemList[selectedItem];
-					gameObject2.SendMessage("select");
+					itemList[selectedItem].SendMessage("select");
 					setFiche(selectedItem);
 				}
 			}
@@ -808,8 +798,8 @@ public class shop : MonoBehaviour
 		{
 			mainMenuScript.setInAnimation(b: true);
 		}
-		Hashtable hashtable = iTween.Hash("x", ob.transform.localScale.x * 1.1f, "y", ob.transform.localScale.y * 1.1f, "easeType", "linear", "loopType", "pingPong", "time", 0.1f);
-		iTween.ScaleTo(ob, hashtable);
+		Hashtable pulseArgs = iTween.Hash("x", ob.transform.localScale.x * 1.1f, "y", ob.transform.localScale.y * 1.1f, "easeType", "linear", "loopType", "pingPong", "time", 0.1f);
+		iTween.ScaleTo(ob, pulseArgs);
 		// The press feedback is a 0.1 s ping-pong scale. It is stopped after 0.2 s and the
 		// original scale is restored before the purchase logic runs.
 		yield return new WaitForSeconds(0.2f);
@@ -910,10 +900,10 @@ public class shop : MonoBehaviour
 					PlayerPrefs.SetInt((string)hashCurrentItem["saveName"], 1);
 					cMoney2 = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.money : mainMapScript.money);
 					param = new object[3] { cMoney2, arStuff, idShop };
-					int num2 = (int)hashCurrentItem["id"];
+					int boughtId = (int)hashCurrentItem["id"];
 					// betterItem_ keeps the highest item id bought per category, so buying a lower
 					// item never lowers it.
-					if (num2 > PlayerPrefs.GetInt("betterItem_" + idShop))
+					if (boughtId > PlayerPrefs.GetInt("betterItem_" + idShop))
 					{
 						PlayerPrefs.SetInt("betterItem_" + idShop, (int)hashCurrentItem["id"]);
 					}
@@ -982,41 +972,41 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public virtual void offerStartPack()
 	{
-		int num = 0;
-		Hashtable hashtable = (Hashtable)hashShopItem["0"];
-		PlayerPrefs.SetInt((string)hashtable["saveName"], 1);
-		num = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.money : mainMapScript.money);
-		object[] param = new object[3] { num, arStuff, 0 };
-		int num2 = (int)hashtable["id"];
-		if (num2 > PlayerPrefs.GetInt("betterItem_0"))
+		int money = 0;
+		Hashtable planeur = (Hashtable)hashShopItem["0"];
+		PlayerPrefs.SetInt((string)planeur["saveName"], 1);
+		money = ((!(SceneManager.GetActiveScene().name == "newMap")) ? mainMenuScript.money : mainMapScript.money);
+		object[] param = new object[3] { money, arStuff, 0 };
+		int planeurId = (int)planeur["id"];
+		if (planeurId > PlayerPrefs.GetInt("betterItem_0"))
 		{
-			PlayerPrefs.SetInt("betterItem_0", (int)hashtable["id"]);
+			PlayerPrefs.SetInt("betterItem_0", (int)planeur["id"]);
 		}
 		PlayerPrefs.SetInt("id_planeurs", 0);
-		arStuff[0] = (string)hashtable["asset"];
-		Hashtable hashtable2 = (Hashtable)hashtable["statItem"];
-        PlayerPrefs.SetString("type", (string)hashtable2["type"]);
+		arStuff[0] = (string)planeur["asset"];
+		Hashtable planeurStats = (Hashtable)planeur["statItem"];
+        PlayerPrefs.SetString("type", (string)planeurStats["type"]);
         // Stats are stored as floats in the shop data and truncated to int, so 42.9 is saved as
         // 42.
-        arStatsPlaneur[0] = (int)(float)hashtable2["poids"];
-		arStatsPlaneur[1] = (int)(float)hashtable2["flottaison"];
-		arStatsPlaneur[2] = (int)(float)hashtable2["vitesse"];
-		arStatsPlaneur[3] = (int)(float)hashtable2["propulsion"];
+        arStatsPlaneur[0] = (int)(float)planeurStats["poids"];
+		arStatsPlaneur[1] = (int)(float)planeurStats["flottaison"];
+		arStatsPlaneur[2] = (int)(float)planeurStats["vitesse"];
+		arStatsPlaneur[3] = (int)(float)planeurStats["propulsion"];
 		PlayerPrefs.SetString("statPlaneur", ObjectsTools.Join(arStatsPlaneur, ","));
 		GetComponent<AudioSource>().PlayOneShot(soundEquip);
 		containerItem.BroadcastMessage("updateEtat", param);
 		Hashtable shopData = paramManager.getShopData("puppets");
-		Hashtable hashtable3 = (Hashtable)shopData["0"];
-		PlayerPrefs.SetInt((string)hashtable3["saveName"], 1);
-		int num3 = (int)hashtable3["id"];
-		if (num3 > PlayerPrefs.GetInt("betterItem_1"))
+		Hashtable puppet = (Hashtable)shopData["0"];
+		PlayerPrefs.SetInt((string)puppet["saveName"], 1);
+		int puppetId = (int)puppet["id"];
+		if (puppetId > PlayerPrefs.GetInt("betterItem_1"))
 		{
-			PlayerPrefs.SetInt("betterItem_1", (int)hashtable3["id"]);
+			PlayerPrefs.SetInt("betterItem_1", (int)puppet["id"]);
 		}
 		PlayerPrefs.SetInt("id_puppets", 0);
-		arStuff[1] = (string)hashtable3["asset"];
-		Hashtable hashtable4 = (Hashtable)hashtable3["statItem"];
-		arStatsPuppet[0] = (int)(float)hashtable4["explosion"];
+		arStuff[1] = (string)puppet["asset"];
+		Hashtable puppetStats = (Hashtable)puppet["statItem"];
+		arStatsPuppet[0] = (int)(float)puppetStats["explosion"];
 		PlayerPrefs.SetString("statPuppet", ObjectsTools.Join(arStatsPuppet, ","));
 		setIconeStuff();
 	}
@@ -1029,30 +1019,30 @@ public class shop : MonoBehaviour
 	{
         PlayerPrefs.SetInt("id_" + t, selectedItem);
 		arStuff[idShop] = (string)hashCurrentItem["asset"];
-		Hashtable hashtable = (Hashtable)hashCurrentItem["statItem"];
+		Hashtable stats = (Hashtable)hashCurrentItem["statItem"];
 		switch (t)
 		{
 		case "planeurs":
-			PlayerPrefs.SetString("type", (string)hashtable["type"]);
-			arStatsPlaneur[0] = (int)(float)hashtable["poids"];
-			arStatsPlaneur[1] = (int)(float)hashtable["flottaison"];
-			arStatsPlaneur[2] = (int)(float)hashtable["vitesse"];
-			arStatsPlaneur[3] = (int)(float)hashtable["propulsion"];
+			PlayerPrefs.SetString("type", (string)stats["type"]);
+			arStatsPlaneur[0] = (int)(float)stats["poids"];
+			arStatsPlaneur[1] = (int)(float)stats["flottaison"];
+			arStatsPlaneur[2] = (int)(float)stats["vitesse"];
+			arStatsPlaneur[3] = (int)(float)stats["propulsion"];
 			PlayerPrefs.SetString("statPlaneur", ObjectsTools.Join(arStatsPlaneur, ","));
 			break;
 		case "puppets":
-			arStatsPuppet[0] = (int)(float)hashtable["explosion"];
+			arStatsPuppet[0] = (int)(float)stats["explosion"];
 			PlayerPrefs.SetString("statPuppet", ObjectsTools.Join(arStatsPuppet, ","));
 			break;
 		case "boosts":
-			arStatsBoost[0] = (int)hashtable["multiplier"];
-			arStatsBoost[1] = (int)hashtable["recycle"];
-			arStatsBoost[2] = (int)hashtable["oneshot"];
+			arStatsBoost[0] = (int)stats["multiplier"];
+			arStatsBoost[1] = (int)stats["recycle"];
+			arStatsBoost[2] = (int)stats["oneshot"];
 			PlayerPrefs.SetString("statBoost", ObjectsTools.Join(arStatsBoost, ","));
 			break;
 		case "luges":
-			arStatsLuge[0] = (int)(float)hashtable["projection"];
-			arStatsLuge[1] = (int)(float)hashtable["rebond"];
+			arStatsLuge[0] = (int)(float)stats["projection"];
+			arStatsLuge[1] = (int)(float)stats["rebond"];
 			PlayerPrefs.SetString("statLuge", ObjectsTools.Join(arStatsLuge, ","));
 			break;
 		}
@@ -1127,8 +1117,8 @@ public class shop : MonoBehaviour
 					// in only when it was hidden, so repeated refreshes do not replay the bounce.
 					if (PlayerPrefs.GetInt("tutorialShop") > 0)
 					{
-						int num = paramManager.checkAffordable(text);
-						if (num > 0)
+						int affordable = paramManager.checkAffordable(text);
+						if (affordable > 0)
 						{
 							if (!item.gameObject.activeSelf)
 							{
@@ -1138,12 +1128,12 @@ public class shop : MonoBehaviour
 								Hashtable args = iTween.Hash("x", localScale.x, "y", localScale.y, "easeType", "EaseOutBounce", "time", 1);
 								iTween.ScaleTo(item.gameObject, args);
 							}
-							foreach (Transform item2 in item)
+							foreach (Transform label in item)
 							{
-								item2.GetComponent<GUIText>().text = num + string.Empty;
-								foreach (Transform item3 in item2)
+								label.GetComponent<GUIText>().text = affordable + string.Empty;
+								foreach (Transform shadow in label)
 								{
-									item3.GetComponent<GUIText>().text = num + string.Empty;
+									shadow.GetComponent<GUIText>().text = affordable + string.Empty;
 								}
 							}
 						}
@@ -1173,14 +1163,14 @@ public class shop : MonoBehaviour
 	public virtual void setFiche(int id)
 	{
 		hashCurrentItem = (Hashtable)hashShopItem[id + string.Empty];
-		int num = (int)hashCurrentItem["promo"];
-		int num2 = (int)hashCurrentItem["price"];
+		int promo = (int)hashCurrentItem["promo"];
+		int price = (int)hashCurrentItem["price"];
 		// This uses the same integer discount as the buy path in buttonAnimation, so the displayed
 		// price matches what is charged. With price 1999 and promo 10, the discount is 19 × 10 =
 		// 190 and the shown price is 1809.
-		float num3 = Mathf.Floor(num2 / 100 * num);
-		num2 = (int)(num2 - num3);
-		string text = arrangeNumber(num2 + string.Empty);
+		float discount = Mathf.Floor(price / 100 * promo);
+		price = (int)(price - discount);
+		string text = arrangeNumber(price + string.Empty);
 		if (PlayerPrefs.GetInt((string)hashCurrentItem["saveName"]) == 1)
 		{
 			if ((string)arStuff[idShop] == (string)hashCurrentItem["asset"])
@@ -1240,10 +1230,10 @@ public class shop : MonoBehaviour
 		}
 		itemName.text = (string)hashCurrentItem["name"];
 		itemDescr.text = (string)hashCurrentItem["description"];
-		if (num > 0 && PlayerPrefs.GetInt((string)hashCurrentItem["saveName"]) != 1)
+		if (promo > 0 && PlayerPrefs.GetInt((string)hashCurrentItem["saveName"]) != 1)
 		{
 			imgPromo.enabled = true;
-			promoPrice.text = num + "%";
+			promoPrice.text = promo + "%";
 			foreach (Transform item in promoPrice.transform)
 			{
 				item.GetComponent<GUIText>().text = promoPrice.text;
@@ -1253,9 +1243,9 @@ public class shop : MonoBehaviour
 		{
 			imgPromo.enabled = false;
 			promoPrice.text = string.Empty;
-			foreach (Transform item2 in promoPrice.transform)
+			foreach (Transform item in promoPrice.transform)
 			{
-				item2.GetComponent<GUIText>().text = promoPrice.text;
+				item.GetComponent<GUIText>().text = promoPrice.text;
 			}
 		}
 		// Owned items show no price.
@@ -1264,9 +1254,9 @@ public class shop : MonoBehaviour
 			text = string.Empty;
 		}
 		itemPrice.text = text;
-		foreach (Transform item3 in itemPrice.transform)
+		foreach (Transform item in itemPrice.transform)
 		{
-			item3.GetComponent<GUIText>().text = itemPrice.text;
+			item.GetComponent<GUIText>().text = itemPrice.text;
 		}
 		bigItem.texture = (Texture2D)Resources.Load("Images/items_shop_HD/item_" + typeShop + "_" + (string)hashCurrentItem["asset"], typeof(Texture2D));
 		setStatItem(id);
@@ -1278,10 +1268,10 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public virtual void setStatItem(int id)
 	{
-		Hashtable hashtable = null;
-		Hashtable hashtable2 = null;
-		float num = 0.04f;
-		GameObject gameObject = (GameObject)Resources.Load("Prefabs/UI/jaugeItem", typeof(GameObject));
+		Hashtable itemData = null;
+		Hashtable stats = null;
+		float barSpacing = 0.04f;
+		GameObject barPrefab = (GameObject)Resources.Load("Prefabs/UI/jaugeItem", typeof(GameObject));
 		foreach (Transform item in containerJauge.transform)
 		{
 			UnityEngine.Object.Destroy(item.gameObject);
@@ -1290,175 +1280,175 @@ public class shop : MonoBehaviour
 		{
 		case "planeurs":
 		{
-			hashtable = (Hashtable)hashShopItem[id + string.Empty];
-			hashtable2 = (Hashtable)hashtable["statItem"];
-			float num7 = (float)hashtable2["poids"];
-			GameObject gameObject7 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject7.transform.parent = containerJauge.transform;
-			gameObject7.transform.localPosition = new Vector3(0f, 0f - 0f * num, 6f);
-			foreach (Transform item2 in gameObject7.transform)
+			itemData = (Hashtable)hashShopItem[id + string.Empty];
+			stats = (Hashtable)itemData["statItem"];
+			float poids = (float)stats["poids"];
+			GameObject poidsBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			poidsBar.transform.parent = containerJauge.transform;
+			poidsBar.transform.localPosition = new Vector3(0f, 0f - 0f * barSpacing, 6f);
+			foreach (Transform part in poidsBar.transform)
 			{
-				if (item2.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item2.SetLocalScaleX(num7 / 100f);
+					part.SetLocalScaleX(poids / 100f);
 				}
-				else if (item2.name == "icon")
+				else if (part.name == "icon")
 				{
-					item2.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_01", typeof(Texture2D));
+					part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_01", typeof(Texture2D));
 				}
 			}
-			float num8 = (float)hashtable2["flottaison"];
-			GameObject gameObject8 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject8.transform.parent = containerJauge.transform;
-			gameObject8.transform.localPosition = new Vector3(0f, 0f - 1f * num, 6f);
-			foreach (Transform item3 in gameObject8.transform)
+			float flottaison = (float)stats["flottaison"];
+			GameObject flottaisonBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			flottaisonBar.transform.parent = containerJauge.transform;
+			flottaisonBar.transform.localPosition = new Vector3(0f, 0f - 1f * barSpacing, 6f);
+			foreach (Transform part in flottaisonBar.transform)
 			{
-				if (item3.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item3.SetLocalScaleX(num8 / 100f);
+					part.SetLocalScaleX(flottaison / 100f);
 				}
-				else if (item3.name == "icon")
+				else if (part.name == "icon")
 				{
-					item3.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_06", typeof(Texture2D));
+					part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_06", typeof(Texture2D));
 				}
 			}
-			float num9 = (float)hashtable2["vitesse"];
-			GameObject gameObject9 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject9.transform.parent = containerJauge.transform;
-			gameObject9.transform.localPosition = new Vector3(0f, 0f - 2f * num, 6f);
-			foreach (Transform item4 in gameObject9.transform)
+			float vitesse = (float)stats["vitesse"];
+			GameObject vitesseBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			vitesseBar.transform.parent = containerJauge.transform;
+			vitesseBar.transform.localPosition = new Vector3(0f, 0f - 2f * barSpacing, 6f);
+			foreach (Transform part in vitesseBar.transform)
 			{
-				if (item4.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item4.SetLocalScaleX(num9 / 100f);
+					part.SetLocalScaleX(vitesse / 100f);
 				}
-				else if (item4.name == "icon")
+				else if (part.name == "icon")
 				{
-					item4.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_02", typeof(Texture2D));
+					part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_02", typeof(Texture2D));
 				}
 			}
-			float num10 = (float)hashtable2["propulsion"];
-			GameObject gameObject10 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject10.transform.parent = containerJauge.transform;
-			gameObject10.transform.localPosition = new Vector3(0f, 0f - 3f * num, 6f);
-			foreach (Transform item5 in gameObject10.transform)
+			float propulsion = (float)stats["propulsion"];
+			GameObject propulsionBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			propulsionBar.transform.parent = containerJauge.transform;
+			propulsionBar.transform.localPosition = new Vector3(0f, 0f - 3f * barSpacing, 6f);
+			foreach (Transform part in propulsionBar.transform)
 			{
-				if (item5.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item5.SetLocalScaleX(num10 / 100f);
+					part.SetLocalScaleX(propulsion / 100f);
 				}
-				else if (item5.name == "icon")
+				else if (part.name == "icon")
 				{
-					item5.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_08", typeof(Texture2D));
+					part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_08", typeof(Texture2D));
 				}
 			}
 			break;
 		}
 		case "puppets":
 		{
-			hashtable = (Hashtable)hashShopItem[id + string.Empty];
-			hashtable2 = (Hashtable)hashtable["statItem"];
-			float num6 = (float)hashtable2["explosion"];
-			GameObject gameObject6 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject6.transform.parent = containerJauge.transform;
-			gameObject6.transform.localPosition = new Vector3(0f, 0f - 0f * num, 6f);
-			foreach (Transform item6 in gameObject6.transform)
+			itemData = (Hashtable)hashShopItem[id + string.Empty];
+			stats = (Hashtable)itemData["statItem"];
+			float explosion = (float)stats["explosion"];
+			GameObject explosionBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			explosionBar.transform.parent = containerJauge.transform;
+			explosionBar.transform.localPosition = new Vector3(0f, 0f - 0f * barSpacing, 6f);
+			foreach (Transform part in explosionBar.transform)
 			{
-				if (item6.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item6.SetLocalScaleX(num6 / 100f);
+					part.SetLocalScaleX(explosion / 100f);
 				}
-				else if (item6.name == "icon")
+				else if (part.name == "icon")
 				{
-					item6.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_07", typeof(Texture2D));
+					part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_07", typeof(Texture2D));
 				}
 			}
 			break;
 		}
 		case "luges":
 		{
-			hashtable = (Hashtable)hashShopItem[id + string.Empty];
-			hashtable2 = (Hashtable)hashtable["statItem"];
-			float num4 = (float)hashtable2["projection"];
-			GameObject gameObject4 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject4.transform.parent = containerJauge.transform;
-			gameObject4.transform.localPosition = new Vector3(0f, 0f - 0f * num, 6f);
-			foreach (Transform item7 in gameObject4.transform)
+			itemData = (Hashtable)hashShopItem[id + string.Empty];
+			stats = (Hashtable)itemData["statItem"];
+			float projection = (float)stats["projection"];
+			GameObject projectionBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			projectionBar.transform.parent = containerJauge.transform;
+			projectionBar.transform.localPosition = new Vector3(0f, 0f - 0f * barSpacing, 6f);
+			foreach (Transform part in projectionBar.transform)
 			{
-				if (item7.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item7.SetLocalScaleX(num4 / 100f);
+					part.SetLocalScaleX(projection / 100f);
 				}
-				else if (item7.name == "icon")
+				else if (part.name == "icon")
 				{
-					item7.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_02", typeof(Texture2D));
+					part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_02", typeof(Texture2D));
 				}
 			}
-			float num5 = (float)hashtable2["rebond"];
-			GameObject gameObject5 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject5.transform.parent = containerJauge.transform;
-			gameObject5.transform.localPosition = new Vector3(0f, 0f - 1f * num, 6f);
-			foreach (Transform item8 in gameObject5.transform)
+			float rebond = (float)stats["rebond"];
+			GameObject rebondBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			rebondBar.transform.parent = containerJauge.transform;
+			rebondBar.transform.localPosition = new Vector3(0f, 0f - 1f * barSpacing, 6f);
+			foreach (Transform part in rebondBar.transform)
 			{
-				if (item8.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item8.SetLocalScaleX(num5 / 100f);
+					part.SetLocalScaleX(rebond / 100f);
 				}
-				else if (item8.name == "icon")
+				else if (part.name == "icon")
 				{
-					item8.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_03", typeof(Texture2D));
+					part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_03", typeof(Texture2D));
 				}
 			}
 			break;
 		}
 		case "boosts":
 		{
-			hashtable = (Hashtable)hashShopItem[id + string.Empty];
-			hashtable2 = (Hashtable)hashtable["statItem"];
-			float num11 = (int)hashtable2["multiplier"];
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject2.transform.parent = containerJauge.transform;
-			gameObject2.transform.localPosition = new Vector3(0f, 0f - 0f * num, 6f);
-			foreach (Transform item9 in gameObject2.transform)
+			itemData = (Hashtable)hashShopItem[id + string.Empty];
+			stats = (Hashtable)itemData["statItem"];
+			float multiplier = (int)stats["multiplier"];
+			GameObject multiplierBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			multiplierBar.transform.parent = containerJauge.transform;
+			multiplierBar.transform.localPosition = new Vector3(0f, 0f - 0f * barSpacing, 6f);
+			foreach (Transform part in multiplierBar.transform)
 			{
-				if (item9.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item9.SetLocalScaleX(num11 / 100f);
+					part.SetLocalScaleX(multiplier / 100f);
 				}
-				else if (item9.name == "icon")
+				else if (part.name == "icon")
 				{
 					// The icon depends on the oneshot value: 0, 1, or greater than 1.
-					int num2 = (int)hashtable2["oneshot"];
-					if (num2 > 0)
+					int oneshot = (int)stats["oneshot"];
+					if (oneshot > 0)
 					{
-						if (num2 == 1)
+						if (oneshot == 1)
 						{
-							item9.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_09", typeof(Texture2D));
+							part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_09", typeof(Texture2D));
 						}
 						else
 						{
-							item9.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_11", typeof(Texture2D));
+							part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_11", typeof(Texture2D));
 						}
 					}
 					else
 					{
-						item9.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_02", typeof(Texture2D));
+						part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_02", typeof(Texture2D));
 					}
 				}
 			}
-			float num3 = (int)hashtable2["recycle"];
-			GameObject gameObject3 = UnityEngine.Object.Instantiate(gameObject, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
-			gameObject3.transform.parent = containerJauge.transform;
-			gameObject3.transform.localPosition = new Vector3(0f, 0f - 1f * num, 6f);
-			foreach (Transform item10 in gameObject3.transform)
+			float recycle = (int)stats["recycle"];
+			GameObject recycleBar = UnityEngine.Object.Instantiate(barPrefab, new Vector3(1000f, 1000f, 6f), Quaternion.identity);
+			recycleBar.transform.parent = containerJauge.transform;
+			recycleBar.transform.localPosition = new Vector3(0f, 0f - 1f * barSpacing, 6f);
+			foreach (Transform part in recycleBar.transform)
 			{
-				if (item10.name == "jauge")
+				if (part.name == "jauge")
 				{
-					item10.SetLocalScaleX(num3 / 100f);
+					part.SetLocalScaleX(recycle / 100f);
 				}
-				else if (item10.name == "icon")
+				else if (part.name == "icon")
 				{
-					item10.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_10", typeof(Texture2D));
+					part.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("images/UI/iconeStat/item_icon_10", typeof(Texture2D));
 				}
 			}
 			break;
