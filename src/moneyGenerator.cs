@@ -66,13 +66,13 @@ public class moneyGenerator : MonoBehaviour
 			}
 			for (int j = 0; j < r; j++)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(coin, new Vector3(1000f, 1000f, 20f), Quaternion.identity) as GameObject;
+				GameObject gameObject = UnityEngine.Object.Instantiate(coin, new Vector3(1000f, 1000f, 20f), Quaternion.identity) as GameObject;
 				// The second row repeats the first 1.3 units higher, so every run spawns two
 				// stacked rows of r coins, 2 units apart from x 30.
-				Vector3 position2 = new Vector3(30 + j * 2, y + 1.3f, 0f);
-				gameObject2.name = "coin";
-				gameObject2.transform.position = position2;
-				gameObject2.transform.parent = base.transform;
+				Vector3 position = new Vector3(30 + j * 2, y + 1.3f, 0f);
+				gameObject.name = "coin";
+				gameObject.transform.position = position;
+				gameObject.transform.parent = base.transform;
 			}
 		}
 		yield return new WaitForSeconds(UnityEngine.Random.Range(0.6f, 0.9f));

@@ -86,16 +86,16 @@ public class musicPlayer : MonoBehaviour
 		// only changes volumes and the tracks stay in sync.
 		for (int i = 0; i < selectedMusic.Length; i++)
 		{
-			GameObject gameObject2 = new GameObject();
-			gameObject2.name = "source" + i;
-			gameObject2.transform.parent = base.transform;
-			AudioSource audioSource = (AudioSource)gameObject2.AddComponent(typeof(AudioSource));
+			GameObject sourceObject = new GameObject();
+			sourceObject.name = "source" + i;
+			sourceObject.transform.parent = base.transform;
+			AudioSource audioSource = (AudioSource)sourceObject.AddComponent(typeof(AudioSource));
 			audioSource.volume = 0f;
 			audioSource.spatialBlend = 0f;
 			audioSource.clip = selectedMusic[i];
 			audioSource.loop = true;
 			source.Add(audioSource);
-			sourceOb.Add(gameObject2);
+			sourceOb.Add(sourceObject);
 			audioSource.Play();
 		}
 		// idMusic is still 0 here, so the first track is the one heard; an empty music array makes

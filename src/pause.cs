@@ -58,8 +58,7 @@ public class pause : MonoBehaviour
 		{
 			btSound.GetComponent<GUITexture>().texture = soundOn;
 		}
-		GameObject gameObject2 = GameObject.Find("Sprite");
-		mainScript = (SpriteScript)gameObject2.GetComponent(typeof(SpriteScript));
+		mainScript = (SpriteScript)GameObject.Find("Sprite").GetComponent(typeof(SpriteScript));
 	}
 
 	public virtual void OnGUI()

@@ -73,16 +73,16 @@ public class pinguAnimator : MonoBehaviour
 		{
 			if ((play && fps > 0) || (base.GetComponent<Renderer>().enabled && fps > 0))
 			{
-				int num = (int)(Time.time * fps);
+				int frame = (int)(Time.time * fps);
 				// A waiting rate (nextFPS) is applied when the cycle comes back to its first frame.
-				num %= totalCells;
-				if (num == 0 && firstPlay)
+				frame %= totalCells;
+				if (frame == 0 && firstPlay)
 				{
 					fps = nextFPS;
 				}
-				Texture2D mainTexture = listImage[num];
+				Texture2D mainTexture = listImage[frame];
 				base.GetComponent<Renderer>().material.mainTexture = mainTexture;
-				if (num > 0)
+				if (frame > 0)
 				{
 					firstPlay = true;
 				}
@@ -91,10 +91,10 @@ public class pinguAnimator : MonoBehaviour
 		else
 		{
 			// Frame index from elapsed time: at 12 fps and 2.5 s, 30 modulo the frame count.
-			int num2 = (int)(Time.time * fps);
-			num2 %= totalCells;
-			Texture2D mainTexture2 = listImageFixe[num2];
-			base.GetComponent<Renderer>().material.mainTexture = mainTexture2;
+			int frame = (int)(Time.time * fps);
+			frame %= totalCells;
+			Texture2D mainTexture = listImageFixe[frame];
+			base.GetComponent<Renderer>().material.mainTexture = mainTexture;
 		}
 	}
 }

@@ -80,61 +80,61 @@ public class popupJackpot : MonoBehaviour
 		// Casts assume the casino hash holds strings for the texts and ints for the gains; any
 		// other boxed type throws InvalidCastException.
 		titre.text = (string) main.hashCasino["textWin"] + string.Empty;
-		int num5 = (int) main.hashCasino["gainPiece"];
-		int num6 = (int) main.hashCasino["gainBourse"];
-		int num7 = (int) main.hashCasino["gainCoffre"];
+		int gainPiece = (int) main.hashCasino["gainPiece"];
+		int gainBourse = (int) main.hashCasino["gainBourse"];
+		int gainCoffre = (int) main.hashCasino["gainCoffre"];
 		if (t1 == "piece")
 	
 		{
 			slot0.texture = tasPiece;
-			moneyToAdd += num5 * multiplicateur;
+			moneyToAdd += gainPiece * multiplicateur;
 		}
 		else if (t1 == "bourse")
 	
 		{
-			moneyToAdd += num6 * multiplicateur;
+			moneyToAdd += gainBourse * multiplicateur;
 			slot0.texture = bourse;
 		}
 		else if (t1 == "coffre")
 	
 		{
-			moneyToAdd += num7 * multiplicateur;
+			moneyToAdd += gainCoffre * multiplicateur;
 			slot0.texture = coffre;
 		}
 		if (t2 == "piece")
 	
 		{
-			moneyToAdd += num5 * multiplicateur;
+			moneyToAdd += gainPiece * multiplicateur;
 			slot1.texture = tasPiece;
 		}
 		else if (t2 == "bourse")
 	
 		{
-			moneyToAdd += num6 * multiplicateur;
+			moneyToAdd += gainBourse * multiplicateur;
 			slot1.texture = bourse;
 		}
 		else if (t2 == "coffre")
 	
 		{
-			moneyToAdd += num7 * multiplicateur;
+			moneyToAdd += gainCoffre * multiplicateur;
 			slot1.texture = coffre;
 		}
 		if (t3 == "piece")
 	
 		{
-			moneyToAdd += num5 * multiplicateur;
+			moneyToAdd += gainPiece * multiplicateur;
 			slot2.texture = tasPiece;
 		}
 		else if (t3 == "bourse")
 	
 		{
-			moneyToAdd += num6 * multiplicateur;
+			moneyToAdd += gainBourse * multiplicateur;
 			slot2.texture = bourse;
 		}
 		else if (t3 == "coffre")
 	
 		{
-			moneyToAdd += num7 * multiplicateur;
+			moneyToAdd += gainCoffre * multiplicateur;
 			slot2.texture = coffre;
 		}
 		// The count-up runs first and the balance is credited after it ends, so leaving

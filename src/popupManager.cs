@@ -554,9 +554,8 @@ public class popupManager : MonoBehaviour
 					this.btVote1.GetComponent<GUITexture>().texture = (Texture2D)Resources.Load("Images/UI/igloo/greyedButton", typeof(Texture2D));
 					this.btVote1.GetComponent<GUITexture>().SetColorAlpha(0.3f);
 					txtVote.GetComponent<GUIText>().text = this.textSplitter(this.locaManager.getTextLocalized("localization_469"));
-					foreach (object obj2 in this.btVote2.transform)
+					foreach (Transform t3 in this.btVote2.transform)
 					{
-						Transform t3 = (Transform)obj2;
 						if (t3.name == "diams")
 						{
 							t3.GetComponent<GUITexture>().enabled = false;
@@ -572,9 +571,8 @@ public class popupManager : MonoBehaviour
 						}
 					}
 
-					foreach (object obj3 in this.btVote1.transform)
+					foreach (Transform t4 in this.btVote1.transform)
 					{
-						Transform t4 = (Transform)obj3;
 						if (t4.name == "diams")
 						{
 							t4.GetComponent<GUITexture>().SetColorAlpha(0.3f);
@@ -1893,14 +1891,14 @@ public class popupManager : MonoBehaviour
 		string ex = PlayerPrefs.GetString("stuff");
 		string[] array = ex.Split(","[0]);
 		Hashtable shopData = this.paramManager.getShopData("planeurs");
-		Hashtable temp0 = (Hashtable)shopData["12"];
-		array[0] = (string)temp0["asset"];
-		Hashtable temp = (Hashtable)temp0["statItem"];
-		PlayerPrefs.SetString("type", (string)temp["type"]);
-		statPlan[0] = temp["poids"];
-		statPlan[1] = temp["flottaison"];
-		statPlan[2] = temp["vitesse"];
-		statPlan[3] = temp["propulsion"];
+		Hashtable planeur = (Hashtable)shopData["12"];
+		array[0] = (string)planeur["asset"];
+		Hashtable planeurStats = (Hashtable)planeur["statItem"];
+		PlayerPrefs.SetString("type", (string)planeurStats["type"]);
+		statPlan[0] = planeurStats["poids"];
+		statPlan[1] = planeurStats["flottaison"];
+		statPlan[2] = planeurStats["vitesse"];
+		statPlan[3] = planeurStats["propulsion"];
 		// Stats are saved as a comma list in field order. For example, poids 3, flottaison 2,
 		// vitesse 4 and propulsion 1 gives "3,2,4,1".
 		PlayerPrefs.SetString("statPlaneur", string.Join(",", ((IEnumerable<object>)statPlan).Select(v => { return v.ToString(); }).ToArray<string>()));
@@ -1910,11 +1908,11 @@ public class popupManager : MonoBehaviour
 			0
 		};
 		Hashtable shopData2 = this.paramManager.getShopData("luges");
-		Hashtable temp2 = (Hashtable)shopData2["5"];
-		array[2] = (string)temp2["asset"];
-		Hashtable temp3 = (Hashtable)temp2["statItem"];
-		statLug[0] = temp3["projection"];
-		statLug[1] = temp3["rebond"];
+		Hashtable luge = (Hashtable)shopData2["5"];
+		array[2] = (string)luge["asset"];
+		Hashtable lugeStats = (Hashtable)luge["statItem"];
+		statLug[0] = lugeStats["projection"];
+		statLug[1] = lugeStats["rebond"];
 		PlayerPrefs.SetString("statLuge", string.Join(",", ((IEnumerable<object>)statLug).Select(v => { return v.ToString(); }).ToArray<string>()));
 		object[] statBoo = new object[]
 		{
@@ -1923,12 +1921,12 @@ public class popupManager : MonoBehaviour
 			0
 		};
 		Hashtable shopData3 = this.paramManager.getShopData("boosts");
-		Hashtable temp4 = (Hashtable)shopData3["9"];
-		array[4] = (string)temp4["asset"];
-		Hashtable temp5 = (Hashtable)temp4["statItem"];
-		statBoo[0] = temp5["multiplier"];
-		statBoo[1] = temp5["recycle"];
-		statBoo[2] = temp5["oneshot"];
+		Hashtable boost = (Hashtable)shopData3["9"];
+		array[4] = (string)boost["asset"];
+		Hashtable boostStats = (Hashtable)boost["statItem"];
+		statBoo[0] = boostStats["multiplier"];
+		statBoo[1] = boostStats["recycle"];
+		statBoo[2] = boostStats["oneshot"];
 		PlayerPrefs.SetString("statBoost", string.Join(",", ((IEnumerable<object>)statBoo).Select(v => { return v.ToString(); }).ToArray<string>()));
 		PlayerPrefs.SetString("statPuppet", "0,0");
 		PlayerPrefs.SetString("statBonus", string.Empty);

@@ -49,7 +49,7 @@ public class popupMemory : MonoBehaviour
 
 	public virtual IEnumerator init(string[] ar)
 	{
-		int num3 = 0;
+		int gain = 0;
 		inAnimation = true;
 		PlayerPrefs.SetInt("memoryDayPlayed", 1);
 		pieceBarre = GameObject.Find("coinBarre");
@@ -95,26 +95,26 @@ public class popupMemory : MonoBehaviour
 	
 				{
 					// Tickets are not multiplied by the distance tier; coins are.
-					num3 = (int) hash["gainTicket"];
-					ticketWin += num3;
+					gain = (int) hash["gainTicket"];
+					ticketWin += gain;
 				}
 				else if (t == "piece")
 	
 				{
-					num3 = (int) hash["gainPiece"];
-					moneyWin += num3 * multiplicateur;
+					gain = (int) hash["gainPiece"];
+					moneyWin += gain * multiplicateur;
 				}
 				else if (t == "coffre")
 	
 				{
-					num3 = (int) hash["gainCoffre"];
-					moneyWin += num3 * multiplicateur;
+					gain = (int) hash["gainCoffre"];
+					moneyWin += gain * multiplicateur;
 				}
 				else if (t == "tasPiece")
 	
 				{
-					num3 = (int) hash["gainTasPiece"];
-					moneyWin += num3 * multiplicateur;
+					gain = (int) hash["gainTasPiece"];
+					moneyWin += gain * multiplicateur;
 				}
 				// An item name that is not a key gives null here, and the next lines throw.
 				GameObject goItem = (GameObject) hashItem[t];
@@ -170,9 +170,9 @@ public class popupMemory : MonoBehaviour
 
 		{
 			// Tickets are saved straight to PlayerPrefs here rather than through main.
-			int num4 = PlayerPrefs.GetInt("spinTicket");
-			num4 += ticketWin;
-			PlayerPrefs.SetInt("spinTicket", (int) num4);
+			int spinTicket = PlayerPrefs.GetInt("spinTicket");
+			spinTicket += ticketWin;
+			PlayerPrefs.SetInt("spinTicket", spinTicket);
 		}
 		// The button is enabled only after all rewards are applied.
 		btHome.GetComponent<GUITexture>().enabled = true;
