@@ -621,7 +621,7 @@ public class mapScript : MonoBehaviour
 				if (timer >= tParent)
 				{
 					StartCoroutine(scTime.updateObjectDate("dailyGift"));
-					GameObject.Find("unityAnalytics").SendMessage("customEvent", (object)"daily_reward_displayed");
+					GameObject.Find("unityAnalytics").SendMessage("customEvent", "daily_reward_displayed");
 					// Start waits here until the gift has been collected. collectGift clears
 					// giftAnimation, so the shops and tutorials below never open over the
 					// envelope.
@@ -1414,13 +1414,13 @@ public class mapScript : MonoBehaviour
 				{
 					foreach (Transform part in enveloppe.transform)
 					{
-						if (((GUIElement)part.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onEnveloppe)
+						if (part.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onEnveloppe)
 						{
 							onEnveloppe = true;
 						}
 					}
 				}
-				else if (btCollectMonDad != null && ((GUIElement)btCollectMonDad.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onCollect)
+				else if (btCollectMonDad != null && btCollectMonDad.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onCollect)
 				{
 					onCollect = true;
 				}
@@ -1431,7 +1431,7 @@ public class mapScript : MonoBehaviour
 				{
 					foreach (Transform part in enveloppe.transform)
 					{
-						if (((GUIElement)part.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onEnveloppe)
+						if (part.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onEnveloppe)
 						{
 							onEnveloppe = false;
 							if (!giftGetted)
@@ -1442,7 +1442,7 @@ public class mapScript : MonoBehaviour
 						}
 					}
 				}
-				else if (btCollectMonDad != null && ((GUIElement)btCollectMonDad.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onCollect)
+				else if (btCollectMonDad != null && btCollectMonDad.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onCollect)
 				{
 					onCollect = false;
 					StartCoroutine(collectGift());
@@ -1481,7 +1481,7 @@ public class mapScript : MonoBehaviour
 				// During a tutorial only the tutorial's next button can be pressed.
 				if (inTutorial)
 				{
-					if (((GUIElement)btNextTuto.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onNextTuto)
+					if (btNextTuto.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onNextTuto)
 					{
 						onNextTuto = true;
 					}
@@ -1495,7 +1495,7 @@ public class mapScript : MonoBehaviour
 					}
 					// Each button needs a press here and a release over it later; the on… flag
 					// links the two, and the first match ends the handling for this press.
-					if (((GUIElement)btPlay.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (btPlay.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						// Play is pressable only above alpha 0.4, so the 0.3 dimming during the
 						// count and the tutorial blocks it.
@@ -1505,7 +1505,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)btHome.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (btHome.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onHome)
 						{
@@ -1513,7 +1513,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)btRampe.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (btRampe.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onRampe)
 						{
@@ -1521,12 +1521,12 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)btClassement.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onClassement && scrollEnable)
+					if (btClassement.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onClassement && scrollEnable)
 					{
 						onClassement = true;
 						return;
 					}
-					if (((GUIElement)btAchievement.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onAchievement && inscreenName != "achievement" && inscreenName != "score" && scrollEnable)
+					if (btAchievement.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onAchievement && inscreenName != "achievement" && inscreenName != "score" && scrollEnable)
 					{
 						// Opening achievements turns off the drag-and-tap fix until
 						// closeAchievement clears openAchiv.
@@ -1535,7 +1535,7 @@ public class mapScript : MonoBehaviour
 						onAchievement = true;
 						return;
 					}
-					if (((GUIElement)pin0.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (pin0.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onPin0 && scrollEnable && pin0.GetComponent<GUITexture>().color.a > 0f)
 						{
@@ -1543,7 +1543,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)pin1.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (pin1.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onPin1 && scrollEnable && pin1.GetComponent<GUITexture>().color.a > 0f)
 						{
@@ -1551,7 +1551,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)pin2.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (pin2.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onPin2 && scrollEnable && pin2.GetComponent<GUITexture>().color.a > 0f)
 						{
@@ -1559,7 +1559,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)pin3.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (pin3.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onPin3 && scrollEnable && pin3.GetComponent<GUITexture>().color.a > 0f)
 						{
@@ -1567,7 +1567,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)btDistance).HitTest(Input.mousePosition))
+					if (btDistance.HitTest(Input.mousePosition))
 					{
 						if (!onDistance && scrollEnable)
 						{
@@ -1575,7 +1575,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)btClose.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (btClose.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onClose)
 						{
@@ -1583,7 +1583,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)btGamecenter.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (btGamecenter.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onGamecenter)
 						{
@@ -1591,7 +1591,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)btPlusDiamond.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (btPlusDiamond.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onBtPlusDiamond)
 						{
@@ -1599,7 +1599,7 @@ public class mapScript : MonoBehaviour
 							return;
 						}
 					}
-					if (((GUIElement)btPlusMoney.GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (btPlusMoney.GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						if (!onBtPlusMoney)
 						{
@@ -1611,7 +1611,7 @@ public class mapScript : MonoBehaviour
 					// same slot for the shop to open.
 					for (int i = 0; i < listCategorieStuff.Length; i++)
 					{
-						if (((GUIElement)listCategorieStuff[i].GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+						if (listCategorieStuff[i].GetComponent<GUITexture>().HitTest(Input.mousePosition))
 						{
 							if (onEquip == -1)
 							{
@@ -1644,7 +1644,7 @@ public class mapScript : MonoBehaviour
 				mousePos = Input.mousePosition;
 				scrollFix = true;
 				scrollManuel = false;
-				if (inTutorial && ((GUIElement)btNextTuto.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onNextTuto)
+				if (inTutorial && btNextTuto.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onNextTuto)
 				{
 					print("tutorID: " + idTutorial);
 					// Analytics for the first purchase step of the shop tutorial (step 3); the 1
@@ -1658,7 +1658,7 @@ public class mapScript : MonoBehaviour
 					StartCoroutine(buttonClassicAnimation(btNextTuto));
 					onNextTuto = false;
 				}
-				if (((GUIElement)btPlay.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onPlay)
+				if (btPlay.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onPlay)
 				{
 					// Sends the second-start event once, on the first Play press after the
 					// tutorial purchase.
@@ -1671,13 +1671,13 @@ public class mapScript : MonoBehaviour
 					onPlay = false;
 					return;
 				}
-				else if (((GUIElement)btHome.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onHome)
+				else if (btHome.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onHome)
 				{
 					StartCoroutine(buttonAnimation(btHome));
 					onHome = false;
 					return;
 				}
-				else if (((GUIElement)btRampe.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onRampe)
+				else if (btRampe.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onRampe)
 				{
 					Dictionary<string, object> eventData = new Dictionary<string, object>();
 					eventData.Add("Sum_distance", PlayerPrefs.GetInt("cumuleDistance"));
@@ -1687,7 +1687,7 @@ public class mapScript : MonoBehaviour
 					onRampe = false;
 					return;
 				}
-				else if (((GUIElement)btClassement.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onClassement)
+				else if (btClassement.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onClassement)
 				{
 					StartCoroutine(buttonAnimation(btClassement));
 					// Releasing the score button also clears the achievement press flag.
@@ -1696,66 +1696,66 @@ public class mapScript : MonoBehaviour
 					onClassement = false;
 					return;
 				}
-				else if (((GUIElement)btAchievement.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onAchievement)
+				else if (btAchievement.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onAchievement)
 				{
 					StartCoroutine(buttonAnimation(btAchievement));
 					onAchievement = false;
 					openAchiv = true;
 					return;
 				}
-				else if (((GUIElement)pin0.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onPin0)
+				else if (pin0.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onPin0)
 				{
 					camFollow = false;
 					StartCoroutine(buttonAnimation(pin0));
 					onPin0 = false;
 					return;
 				}
-				else if (((GUIElement)pin1.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onPin1)
+				else if (pin1.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onPin1)
 				{
 					camFollow = false;
 					StartCoroutine(buttonAnimation(pin1));
 					onPin1 = false;
 					return;
 				}
-				else if (((GUIElement)pin2.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onPin2)
+				else if (pin2.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onPin2)
 				{
 					camFollow = false;
 					StartCoroutine(buttonAnimation(pin2));
 					onPin2 = false;
 					return;
 				}
-				else if (((GUIElement)pin3.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onPin3)
+				else if (pin3.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onPin3)
 				{
 					camFollow = false;
 					StartCoroutine(buttonAnimation(pin3));
 					onPin3 = false;
 					return;
 				}
-				else if (((GUIElement)btDistance).HitTest(Input.mousePosition) && onDistance)
+				else if (btDistance.HitTest(Input.mousePosition) && onDistance)
 				{
 					StartCoroutine(buttonAnimation(btDistance.gameObject));
 					onDistance = false;
 					return;
 				}
-				else if (((GUIElement)btClose.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onClose)
+				else if (btClose.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onClose)
 				{
 					StartCoroutine(buttonAnimation(btClose));
 					onClose = false;
 					return;
 				}
-				else if (((GUIElement)btGamecenter.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onGamecenter)
+				else if (btGamecenter.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onGamecenter)
 				{
 					StartCoroutine(buttonAnimation(btGamecenter));
 					onGamecenter = false;
 					return;
 				}
-				else if (((GUIElement)btPlusDiamond.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtPlusDiamond)
+				else if (btPlusDiamond.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onBtPlusDiamond)
 				{
 					StartCoroutine(buttonAnimation(btPlusDiamond));
 					onBtPlusDiamond = false;
 					return;
 				}
-				else if (((GUIElement)btPlusMoney.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtPlusMoney)
+				else if (btPlusMoney.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onBtPlusMoney)
 				{
 					StartCoroutine(buttonAnimation(btPlusMoney));
 					onBtPlusMoney = false;
@@ -1768,7 +1768,7 @@ public class mapScript : MonoBehaviour
 					scrollEnable = true;
 					for (int j = 0; j < listCategorieStuff.Length; j++)
 					{
-						if (!((GUIElement)listCategorieStuff[j].GetComponent<GUITexture>()).HitTest(Input.mousePosition) || j != onEquip)
+						if (!listCategorieStuff[j].GetComponent<GUITexture>().HitTest(Input.mousePosition) || j != onEquip)
 						{
 							continue;
 						}
@@ -2671,13 +2671,13 @@ public class mapScript : MonoBehaviour
 				else if (inscreenName == "score")
 				{
 					// The leaderboard id is passed as it stands.
-					GameObject.Find("googlePlay").SendMessage("showLeaderboardGoogle", (object)"YOUR_LEADERBOARD_ID");
+					GameObject.Find("googlePlay").SendMessage("showLeaderboardGoogle", "YOUR_LEADERBOARD_ID");
 				}
 				inAnimation = false;
 				yield break;
 			case "btPlay":
 				playSound(8);
-				GameObject.Find("unityAnalytics").SendMessage("customEvent", (object)"click_on_play");
+				GameObject.Find("unityAnalytics").SendMessage("customEvent", "click_on_play");
 				if (inscreenName == "score")
 				{
 					GameObject.Find("FACEBOOK").SendMessage("launchFacebook", true);

@@ -280,7 +280,7 @@ public class menu : MonoBehaviour
 			this.inTutorial = true;
 			this.allDisable = true;
 		}
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		int nbPlay = PlayerPrefs.GetInt("nbPartie");
 		// The fishing tutorial appears once, on the menu visit after the third game.
 		if (nbPlay == 3 && PlayerPrefs.GetInt("tutoPecheDone") != 1)
@@ -331,9 +331,9 @@ public class menu : MonoBehaviour
 			{
 				if (item.name == "pop")
 				{
-					Hashtable hideArgs = iTween.Hash((object)"y", (object)(-0.4f), (object)"easeType", (object)"linear", (object)"time", (object)0.3f);
+					Hashtable hideArgs = iTween.Hash("y", -0.4f, "easeType", "linear", "time", 0.3f);
 					iTween.MoveTo(item.gameObject, hideArgs);
-					yield return (object)new WaitForSeconds(0.3f);
+					yield return new WaitForSeconds(0.3f);
 				}
 			}
 			UnityEngine.Object.Destroy(this.popupTutorial);
@@ -342,7 +342,7 @@ public class menu : MonoBehaviour
 		this.popupTutorial = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/popupTutorial", typeof(GameObject)), new Vector3(0.5f, 0.5f, 0f), Quaternion.identity);
 		this.popupTutorial.name = "popupTutorial";
 		// Waits one frame so the new popup's children can be found by name.
-		yield return (object)new WaitForEndOfFrame();
+		yield return new WaitForEndOfFrame();
 		this.btNextTuto = GameObject.Find("btTuto");
 		if (id == 1 || id == 2)
 		{
@@ -359,7 +359,7 @@ public class menu : MonoBehaviour
 		case 0:
 		{
 			ob = GameObject.Find("onglet0");
-			Hashtable colorArgs = iTween.Hash((object)"r", (object)1, (object)"g", (object)1, (object)"b", (object)1, (object)"easeType", (object)"linear", (object)"loopType", (object)"pingPong", (object)"includechildren", (object)false, (object)"time", (object)0.3f);
+			Hashtable colorArgs = iTween.Hash("r", 1, "g", 1, "b", 1, "easeType", "linear", "loopType", "pingPong", "includechildren", false, "time", 0.3f);
 			iTween.ColorTo(ob, colorArgs);
 			// The highlighted element is pushed 15 units in Z so it draws above the popup. Each
 			// later step must undo the same amount (-15, -20) or the depth drifts.
@@ -388,7 +388,7 @@ public class menu : MonoBehaviour
 		{
 			ob = GameObject.Find("onglet0");
 			iTween.Stop(ob);
-			Hashtable colorArgs = iTween.Hash((object)"r", (object)0.5f, (object)"g", (object)0.5f, (object)"b", (object)0.5f, (object)"easeType", (object)"linear", (object)"includechildren", (object)false, (object)"time", (object)0.2f);
+			Hashtable colorArgs = iTween.Hash("r", 0.5f, "g", 0.5f, "b", 0.5f, "easeType", "linear", "includechildren", false, "time", 0.2f);
 			iTween.ColorTo(ob, colorArgs);
 			this.changeDepth(ob, -15);
 			foreach (Transform pop in this.popupTutorial.transform)
@@ -436,7 +436,7 @@ public class menu : MonoBehaviour
 				}
 			}
 			this.changeDepth(ob, 20);
-			Hashtable colorArgs = iTween.Hash((object)"r", (object)1, (object)"g", (object)1, (object)"b", (object)1, (object)"easeType", (object)"linear", (object)"loopType", (object)"pingPong", (object)"time", (object)0.3f);
+			Hashtable colorArgs = iTween.Hash("r", 1, "g", 1, "b", 1, "easeType", "linear", "loopType", "pingPong", "time", 0.3f);
 			iTween.ColorTo(ob, colorArgs);
 			break;
 		}
@@ -444,7 +444,7 @@ public class menu : MonoBehaviour
 		{
 			ob = GameObject.Find("btBuy");
 			iTween.Stop(ob);
-			Hashtable colorArgs = iTween.Hash((object)"r", (object)0.5f, (object)"g", (object)0.5f, (object)"b", (object)0.5f, (object)"easeType", (object)"linear", (object)"time", (object)0.2f);
+			Hashtable colorArgs = iTween.Hash("r", 0.5f, "g", 0.5f, "b", 0.5f, "easeType", "linear", "time", 0.2f);
 			iTween.ColorTo(ob, colorArgs);
 			this.changeDepth(ob, -20);
 			foreach (Transform pop in this.popupTutorial.transform)
@@ -474,7 +474,7 @@ public class menu : MonoBehaviour
 		{
 			ob = GameObject.Find("btBuy");
 			iTween.Stop(ob);
-			Hashtable colorArgs = iTween.Hash((object)"r", (object)0.5f, (object)"g", (object)0.5f, (object)"b", (object)0.5f, (object)"easeType", (object)"linear", (object)"time", (object)0.2f);
+			Hashtable colorArgs = iTween.Hash("r", 0.5f, "g", 0.5f, "b", 0.5f, "easeType", "linear", "time", 0.2f);
 			iTween.ColorTo(ob, colorArgs);
 			// Z is set to 2 absolutely, not relative, to end the btBuy highlight.
 			ob.transform.SetPositionZ(2f);
@@ -500,7 +500,7 @@ public class menu : MonoBehaviour
 		}
 		}
 		// 0.8 s of input lock lets the popup animation finish before the next tap counts.
-		yield return (object)new WaitForSeconds(0.8f);
+		yield return new WaitForSeconds(0.8f);
 		this.idTutorial++;
 		this.inAnimation = false;
 	}
@@ -526,21 +526,21 @@ public class menu : MonoBehaviour
 		o.transform.SetPositionY(v.y);
 		Hashtable scaleArgs = iTween.Hash(new object[2]
 		{
-			(object)"x",
-			(object)initScale.x
+			"x",
+			initScale.x
 		});
-		scaleArgs["y"] = (object)initScale.y;
-		scaleArgs["easeType"] = (object)"EaseOutSine";
-		scaleArgs["time"] = (object)0.2f;
+		scaleArgs["y"] = initScale.y;
+		scaleArgs["easeType"] = "EaseOutSine";
+		scaleArgs["time"] = 0.2f;
 		iTween.ScaleTo(o, scaleArgs);
-		yield return (object)new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		Hashtable bubbleArgs = iTween.Hash(new object[2]
 		{
-			(object)"y",
-			(object)scaleBubble.y
+			"y",
+			scaleBubble.y
 		});
-		bubbleArgs["easeType"] = (object)"spring";
-		bubbleArgs["time"] = (object)0.4f;
+		bubbleArgs["easeType"] = "spring";
+		bubbleArgs["time"] = 0.4f;
 		iTween.ScaleTo(bubble, bubbleArgs);
 	}
 
@@ -560,7 +560,7 @@ public class menu : MonoBehaviour
 		}
 		this.popupTutorial = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/popupTutorial", typeof(GameObject)), new Vector3(0.5f, 0.5f, 0f), Quaternion.identity);
 		this.popupTutorial.name = "popupTutorial";
-		yield return (object)new WaitForEndOfFrame();
+		yield return new WaitForEndOfFrame();
 		this.btNextTuto = GameObject.Find("btTuto");
 		foreach (Transform item in this.popupTutorial.transform)
 		{
@@ -597,7 +597,7 @@ public class menu : MonoBehaviour
 		}
 		this.popupTutorial = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/popupTutorial", typeof(GameObject)), new Vector3(0.5f, 0.5f, 0f), Quaternion.identity);
 		this.popupTutorial.name = "popupTutorial";
-		yield return (object)new WaitForEndOfFrame();
+		yield return new WaitForEndOfFrame();
 		this.btNextTuto = GameObject.Find("btTuto");
 		foreach (Transform item in this.popupTutorial.transform)
 		{
@@ -635,11 +635,11 @@ public class menu : MonoBehaviour
 		}
 		this.popupTutorial = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/popupTutorial", typeof(GameObject)), new Vector3(0.5f, 0.5f, 0f), Quaternion.identity);
 		this.popupTutorial.name = "popupTutorial";
-		yield return (object)new WaitForEndOfFrame();
+		yield return new WaitForEndOfFrame();
 		this.btNextTuto = GameObject.Find("btTuto");
 		ob = GameObject.Find("pingoopeche");
 		this.changeDepth(ob, 20);
-		Hashtable colorArgs = iTween.Hash((object)"r", (object)1, (object)"g", (object)1, (object)"b", (object)1, (object)"easeType", (object)"linear", (object)"loopType", (object)"pingPong", (object)"time", (object)0.3f);
+		Hashtable colorArgs = iTween.Hash("r", 1, "g", 1, "b", 1, "easeType", "linear", "loopType", "pingPong", "time", 0.3f);
 		iTween.ColorTo(ob, colorArgs);
 		foreach (Transform item in this.popupTutorial.transform)
 		{
@@ -677,11 +677,11 @@ public class menu : MonoBehaviour
 		}
 		this.popupTutorial = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/popupTutorial", typeof(GameObject)), new Vector3(0.5f, 0.5f, 0f), Quaternion.identity);
 		this.popupTutorial.name = "popupTutorial";
-		yield return (object)new WaitForEndOfFrame();
+		yield return new WaitForEndOfFrame();
 		this.btNextTuto = GameObject.Find("btTuto");
 		ob = GameObject.Find("btFuel");
 		this.changeDepth(ob, 20);
-		Hashtable colorArgs = iTween.Hash((object)"r", (object)1, (object)"g", (object)1, (object)"b", (object)1, (object)"easeType", (object)"linear", (object)"loopType", (object)"pingPong", (object)"time", (object)0.3f);
+		Hashtable colorArgs = iTween.Hash("r", 1, "g", 1, "b", 1, "easeType", "linear", "loopType", "pingPong", "time", 0.3f);
 		iTween.ColorTo(ob, colorArgs);
 		foreach (Transform item in this.popupTutorial.transform)
 		{
@@ -774,15 +774,15 @@ public class menu : MonoBehaviour
 		obGift.transform.position = new Vector3(0.5f, 0.5f, obGift.transform.position.z);
 		Hashtable scaleArgs = iTween.Hash(new object[2]
 		{
-			(object)"x",
-			(object)initSize.x
+			"x",
+			initSize.x
 		});
-		scaleArgs["y"] = (object)initSize.y;
-		scaleArgs["easeType"] = (object)"easeOutSine";
-		scaleArgs["time"] = (object)0.3f;
+		scaleArgs["y"] = initSize.y;
+		scaleArgs["easeType"] = "easeOutSine";
+		scaleArgs["time"] = 0.3f;
 		iTween.ScaleTo(obGift, scaleArgs);
 		fadeUI.SendMessage("fadeInMiddle");
-		yield return (object)new WaitForSeconds(0.3f);
+		yield return new WaitForSeconds(0.3f);
 	}
 
 	public virtual IEnumerator dailyGift()
@@ -795,15 +795,15 @@ public class menu : MonoBehaviour
 		this.enveloppe.transform.position = new Vector3(0.5f, 0.5f, this.enveloppe.transform.position.z);
 		Hashtable scaleArgs = iTween.Hash(new object[2]
 		{
-			(object)"x",
-			(object)initSize.x
+			"x",
+			initSize.x
 		});
-		scaleArgs["y"] = (object)initSize.y;
-		scaleArgs["easeType"] = (object)"easeOutSine";
-		scaleArgs["time"] = (object)0.5f;
+		scaleArgs["y"] = initSize.y;
+		scaleArgs["easeType"] = "easeOutSine";
+		scaleArgs["time"] = 0.5f;
 		iTween.ScaleTo(this.enveloppe, scaleArgs);
 		fadeUI.SendMessage("fadeInMiddle");
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		this.inGift = true;
 	}
 
@@ -815,15 +815,15 @@ public class menu : MonoBehaviour
 		{
 			item.GetComponent<GUITexture>().texture = this.enveloppeOpened;
 		}
-		yield return (object)new WaitForSeconds(0.7f);
+		yield return new WaitForSeconds(0.7f);
 		Hashtable scaleArgs = iTween.Hash(new object[2]
 		{
-			(object)"x",
-			(object)0
+			"x",
+			0
 		});
-		scaleArgs["y"] = (object)0;
-		scaleArgs["easeType"] = (object)"easeOutSine";
-		scaleArgs["time"] = (object)0.5f;
+		scaleArgs["y"] = 0;
+		scaleArgs["easeType"] = "easeOutSine";
+		scaleArgs["time"] = 0.5f;
 		iTween.ScaleTo(this.enveloppe, scaleArgs);
 		GameObject popupGift = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/monAndDad", typeof(GameObject)), new Vector3(100f, 100f, 0f), Quaternion.identity);
 		popupGift.name = "popupGift";
@@ -854,9 +854,9 @@ public class menu : MonoBehaviour
 			}
 		}
 		this.btCollectMonDad = GameObject.Find("btCollecteMomAndDad");
-		Hashtable moveArgs = iTween.Hash((object)"y", (object)0.5f, (object)"easeType", (object)"easeOutBounce", (object)"time", (object)0.8f);
+		Hashtable moveArgs = iTween.Hash("y", 0.5f, "easeType", "easeOutBounce", "time", 0.8f);
 		iTween.MoveTo(popupGift, moveArgs);
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		// The envelope is destroyed only after the popup has landed. Update uses its null state to
 		// switch to the collect button.
 		UnityEngine.Object.Destroy(this.enveloppe);
@@ -882,10 +882,10 @@ public class menu : MonoBehaviour
 		// once.
 		this.StartCoroutine(this.moneyAnimation(5, GameObject.Find("moneyTextGift")));
 		this.setMoney(this.randMoneyGift, true);
-		yield return (object)new WaitForSeconds(1.5f);
-		Hashtable moveArgs = iTween.Hash((object)"y", (object)1.6f, (object)"easeType", (object)"linear", (object)"time", (object)0.4f);
+		yield return new WaitForSeconds(1.5f);
+		Hashtable moveArgs = iTween.Hash("y", 1.6f, "easeType", "linear", "time", 0.4f);
 		iTween.MoveTo(popupGift, moveArgs);
-		yield return (object)new WaitForSeconds(0.4f);
+		yield return new WaitForSeconds(0.4f);
 		fadeUI.SendMessage("fadeOut");
 		UnityEngine.Object.Destroy(popupGift);
 		this.inAnimation = false;
@@ -912,10 +912,10 @@ public class menu : MonoBehaviour
 		}
 		this.StartCoroutine(this.moneyAnimation(5, GameObject.Find("moneyTextGift")));
 		this.setMoney(this.currentMoneyGift, true);
-		yield return (object)new WaitForSeconds(1.5f);
-		Hashtable moveArgs = iTween.Hash((object)"y", (object)1.6f, (object)"easeType", (object)"linear", (object)"time", (object)0.4f);
+		yield return new WaitForSeconds(1.5f);
+		Hashtable moveArgs = iTween.Hash("y", 1.6f, "easeType", "linear", "time", 0.4f);
 		iTween.MoveTo(popup, moveArgs);
-		yield return (object)new WaitForSeconds(0.4f);
+		yield return new WaitForSeconds(0.4f);
 		fadeUI.SendMessage("fadeOut");
 		UnityEngine.Object.Destroy(popup);
 		// Clearing inPopupTune lets Start go on past the reward popup and re-enables menu input.
@@ -932,10 +932,10 @@ public class menu : MonoBehaviour
 		{
 			GameObject coin = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/coin2DShop", typeof(GameObject)), pos, Quaternion.identity);
 			coin.SendMessage("launch", GameObject.Find("coinBarre"));
-			yield return (object)new WaitForSeconds(0.05f);
+			yield return new WaitForSeconds(0.05f);
 			i++;
 		}
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 	}
 
 	/// <summary>
@@ -1222,7 +1222,7 @@ public class menu : MonoBehaviour
 	public virtual void setPopup(string t)
 	{
 		GameObject popupManagerObject = GameObject.Find("popupManager");
-		popupManagerObject.SendMessage("setPopup", (object)t);
+		popupManagerObject.SendMessage("setPopup", t);
 	}
 
 	public virtual string arrangeNumber(string str)
@@ -1258,9 +1258,9 @@ public class menu : MonoBehaviour
 		{
 			yield break;
 		}
-		Hashtable outArgs = iTween.Hash((object)"x", (object)(-0.15f), (object)"easeType", (object)"linear", (object)"time", (object)0.1f);
+		Hashtable outArgs = iTween.Hash("x", -0.15f, "easeType", "linear", "time", 0.1f);
 		iTween.MoveTo(ob.transform.parent.gameObject, outArgs);
-		yield return (object)new WaitForSeconds(0.1f);
+		yield return new WaitForSeconds(0.1f);
 		// Rebuilds the list with the clicked button first and the rest in their old order. For
 		// example, clicking achievement in [shop, classement, achievement, shopTune] gives
 		// [achievement, shop, classement, shopTune].
@@ -1287,15 +1287,15 @@ public class menu : MonoBehaviour
 			// placed at 0.9 separately below.
 			float posY = 0.87f - 0.16f * (float)j;
 			GameObject o = this.listBtMenu[j];
-			Hashtable moveArgs = iTween.Hash((object)"x", (object)(-0.01f), (object)"y", (object)posY, (object)"easeType", (object)"linear", (object)"time", (object)0.05f);
+			Hashtable moveArgs = iTween.Hash("x", -0.01f, "y", posY, "easeType", "linear", "time", 0.05f);
 			iTween.MoveTo(o.transform.parent.gameObject, moveArgs);
-			yield return (object)new WaitForSeconds(0.05f);
+			yield return new WaitForSeconds(0.05f);
 			j--;
 		}
 		ob.transform.parent.gameObject.transform.SetPositionY(0.9f);
-		Hashtable inArgs = iTween.Hash((object)"x", (object)(-0.005f), (object)"easeType", (object)"linear", (object)"time", (object)0.1f);
+		Hashtable inArgs = iTween.Hash("x", -0.005f, "easeType", "linear", "time", 0.1f);
 		iTween.MoveTo(ob.transform.parent.gameObject, inArgs);
-		yield return (object)new WaitForSeconds(0.1f);
+		yield return new WaitForSeconds(0.1f);
 	}
 
 	public virtual IEnumerator buttonClassicAnimation(GameObject ob)
@@ -1303,9 +1303,9 @@ public class menu : MonoBehaviour
 		bool isNameChange = false;
 		Vector3 obScale = ob.transform.localScale;
 		this.inAnimation = true;
-		Hashtable pulseArgs = iTween.Hash((object)"x", (object)(ob.transform.localScale.x * 1.1f), (object)"y", (object)(ob.transform.localScale.y * 1.1f), (object)"easeType", (object)"linear", (object)"loopType", (object)"pingPong", (object)"time", (object)0.1f);
+		Hashtable pulseArgs = iTween.Hash("x", (ob.transform.localScale.x * 1.1f), "y", (ob.transform.localScale.y * 1.1f), "easeType", "linear", "loopType", "pingPong", "time", 0.1f);
 		iTween.ScaleTo(ob, pulseArgs);
-		yield return (object)new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		iTween.Stop(ob);
 		ob.transform.localScale = obScale;
 		// During the tutorial, btBuy stands in for the next button. It is renamed to btTuto for
@@ -1339,9 +1339,9 @@ public class menu : MonoBehaviour
 				{
 					if (item.name == "pop")
 					{
-						Hashtable hideArgs = iTween.Hash((object)"y", (object)(-0.4f), (object)"easeType", (object)"linear", (object)"time", (object)0.3f);
+						Hashtable hideArgs = iTween.Hash("y", -0.4f, "easeType", "linear", "time", 0.3f);
 						iTween.MoveTo(item.gameObject, hideArgs);
-						yield return (object)new WaitForSeconds(0.3f);
+						yield return new WaitForSeconds(0.3f);
 					}
 				}
 				UnityEngine.Object.Destroy(this.popupTutorial);
@@ -1352,14 +1352,14 @@ public class menu : MonoBehaviour
 				PlayerPrefs.SetInt("playFirstTime", 1);
 				// Finishing the shop tutorial sets playFirstTime, so later launches skip the
 				// lowered Play button and become eligible for the daily gift.
-				print((object)"This is set first time");
+				print("This is set first time");
 				Hashtable playArgs = iTween.Hash(new object[2]
 				{
-					(object)"y",
-					(object)0.11533f
+					"y",
+					0.11533f
 				});
-				playArgs["easeType"] = (object)"EaseOutSine";
-				playArgs["time"] = (object)0.4f;
+				playArgs["easeType"] = "EaseOutSine";
+				playArgs["time"] = 0.4f;
 				// Moves Play back up from the 0.4 drop that Start applies before the first
 				// tutorial.
 				iTween.MoveTo(this.btPlay, playArgs);
@@ -1383,9 +1383,9 @@ public class menu : MonoBehaviour
 			{
 				if (item.name == "pop")
 				{
-					Hashtable hideArgs = iTween.Hash((object)"y", (object)(-0.4f), (object)"easeType", (object)"linear", (object)"time", (object)0.3f);
+					Hashtable hideArgs = iTween.Hash("y", -0.4f, "easeType", "linear", "time", 0.3f);
 					iTween.MoveTo(item.gameObject, hideArgs);
-					yield return (object)new WaitForSeconds(0.3f);
+					yield return new WaitForSeconds(0.3f);
 				}
 			}
 			UnityEngine.Object.Destroy(this.popupTutorial);
@@ -1394,7 +1394,7 @@ public class menu : MonoBehaviour
 			this.allDisable = false;
 			GameObject obToHighlight = GameObject.Find("btFuel");
 			iTween.Stop(obToHighlight);
-			Hashtable colorArgs = iTween.Hash((object)"r", (object)0.5f, (object)"g", (object)0.5f, (object)"b", (object)0.5f, (object)"easeType", (object)"linear", (object)"time", (object)0.2f);
+			Hashtable colorArgs = iTween.Hash("r", 0.5f, "g", 0.5f, "b", 0.5f, "easeType", "linear", "time", 0.2f);
 			iTween.ColorTo(obToHighlight, colorArgs);
 			this.changeDepth(obToHighlight, -20);
 			this.tutoOneShot = "no";
@@ -1405,9 +1405,9 @@ public class menu : MonoBehaviour
 			{
 				if (item.name == "pop")
 				{
-					Hashtable hideArgs = iTween.Hash((object)"y", (object)(-0.4f), (object)"easeType", (object)"linear", (object)"time", (object)0.3f);
+					Hashtable hideArgs = iTween.Hash("y", -0.4f, "easeType", "linear", "time", 0.3f);
 					iTween.MoveTo(item.gameObject, hideArgs);
-					yield return (object)new WaitForSeconds(0.3f);
+					yield return new WaitForSeconds(0.3f);
 				}
 			}
 			UnityEngine.Object.Destroy(this.popupTutorial);
@@ -1422,9 +1422,9 @@ public class menu : MonoBehaviour
 			{
 				if (item.name == "pop")
 				{
-					Hashtable hideArgs = iTween.Hash((object)"y", (object)(-0.4f), (object)"easeType", (object)"linear", (object)"time", (object)0.3f);
+					Hashtable hideArgs = iTween.Hash("y", -0.4f, "easeType", "linear", "time", 0.3f);
 					iTween.MoveTo(item.gameObject, hideArgs);
-					yield return (object)new WaitForSeconds(0.3f);
+					yield return new WaitForSeconds(0.3f);
 				}
 			}
 			UnityEngine.Object.Destroy(this.popupTutorial);
@@ -1433,7 +1433,7 @@ public class menu : MonoBehaviour
 			this.allDisable = false;
 			GameObject obToHighlightPeche = GameObject.Find("pingoopeche");
 			iTween.Stop(obToHighlightPeche);
-			Hashtable colorArgs = iTween.Hash((object)"r", (object)0.5f, (object)"g", (object)0.5f, (object)"b", (object)0.5f, (object)"easeType", (object)"linear", (object)"time", (object)0.2f);
+			Hashtable colorArgs = iTween.Hash("r", 0.5f, "g", 0.5f, "b", 0.5f, "easeType", "linear", "time", 0.2f);
 			iTween.ColorTo(obToHighlightPeche, colorArgs);
 			this.changeDepth(obToHighlightPeche, -20);
 			this.tutoOneShot = "no";
@@ -1444,9 +1444,9 @@ public class menu : MonoBehaviour
 			{
 				if (item.name == "pop")
 				{
-					Hashtable hideArgs = iTween.Hash((object)"y", (object)(-0.4f), (object)"easeType", (object)"linear", (object)"time", (object)0.3f);
+					Hashtable hideArgs = iTween.Hash("y", -0.4f, "easeType", "linear", "time", 0.3f);
 					iTween.MoveTo(item.gameObject, hideArgs);
-					yield return (object)new WaitForSeconds(0.3f);
+					yield return new WaitForSeconds(0.3f);
 				}
 			}
 			UnityEngine.Object.Destroy(this.popupTutorial);
@@ -1469,40 +1469,40 @@ public class menu : MonoBehaviour
 			{
 				Hashtable shrinkArgs = iTween.Hash(new object[2]
 				{
-					(object)"x",
-					(object)this.menuSelectedSize.x
+					"x",
+					this.menuSelectedSize.x
 				});
-				shrinkArgs["y"] = (object)this.menuSelectedSize.y;
-				shrinkArgs["z"] = (object)this.menuSelectedSize.z;
-				shrinkArgs["easeType"] = (object)"linear";
-				shrinkArgs["time"] = (object)0.15f;
+				shrinkArgs["y"] = this.menuSelectedSize.y;
+				shrinkArgs["z"] = this.menuSelectedSize.z;
+				shrinkArgs["easeType"] = "linear";
+				shrinkArgs["time"] = 0.15f;
 				iTween.ScaleTo(this.menuSelected, shrinkArgs);
 			}
 			if (ob.name != "btPlay" && ob.name != "btHome")
 			{
 				Hashtable growArgs = iTween.Hash(new object[2]
 				{
-					(object)"x",
-					(object)(ob.transform.localScale.x * 1.3f)
+					"x",
+					(ob.transform.localScale.x * 1.3f)
 				});
-				growArgs["y"] = (object)(ob.transform.localScale.y * 1.2f);
-				growArgs["easeType"] = (object)"linear";
-				growArgs["time"] = (object)0.15f;
+				growArgs["y"] = (ob.transform.localScale.y * 1.2f);
+				growArgs["easeType"] = "linear";
+				growArgs["time"] = 0.15f;
 				iTween.ScaleTo(ob, growArgs);
 			}
 			else
 			{
 				Hashtable growArgs = iTween.Hash(new object[2]
 				{
-					(object)"x",
-					(object)(ob.transform.localScale.x * 1.1f)
+					"x",
+					(ob.transform.localScale.x * 1.1f)
 				});
-				growArgs["y"] = (object)(ob.transform.localScale.y * 1.1f);
-				growArgs["easeType"] = (object)"linear";
-				growArgs["time"] = (object)0.15f;
+				growArgs["y"] = (ob.transform.localScale.y * 1.1f);
+				growArgs["easeType"] = "linear";
+				growArgs["time"] = 0.15f;
 				iTween.ScaleTo(ob, growArgs);
 			}
-			yield return (object)new WaitForSeconds(0.15f);
+			yield return new WaitForSeconds(0.15f);
 			iTween.Stop(ob);
 		}
 		else
@@ -1609,7 +1609,7 @@ public class menu : MonoBehaviour
 			this.shop.name = "shop";
 			break;
 		case "classement":
-			this.fb.SendMessage("launchFacebook", (object)false);
+			this.fb.SendMessage("launchFacebook", false);
 			break;
 		case "achievement":
 			this.achievement = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/achievement", typeof(GameObject)), Vector3.zero, Quaternion.identity);

@@ -596,7 +596,7 @@ public class shop : MonoBehaviour
 				tab = 0;
 				while (tab < listCategorieShop.Length)
 				{
-					if (((GUIElement)listCategorieShop[tab].GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if (listCategorieShop[tab].GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						onBtn = tab;
 					}
@@ -604,20 +604,20 @@ public class shop : MonoBehaviour
 				}
 				if (typeShop == "rampe")
 				{
-					if (((GUIElement)btBuyRampeLeft.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onBtRampeLeft)
+					if (btBuyRampeLeft.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onBtRampeLeft)
 					{
 						onBtRampeLeft = true;
 					}
-					else if (((GUIElement)btBuyRampeRight.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onBtRampeRight)
+					else if (btBuyRampeRight.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onBtRampeRight)
 					{
 						onBtRampeRight = true;
 					}
 				}
-				if (((GUIElement)btFuel.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onBtFuel)
+				if (btFuel.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onBtFuel)
 				{
 					onBtFuel = true;
 				}
-				else if (((GUIElement)btBuy.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && !onBtBuy && btBuy.activeSelf)
+				else if (btBuy.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !onBtBuy && btBuy.activeSelf)
 				{
 					onBtBuy = true;
 				}
@@ -640,7 +640,7 @@ public class shop : MonoBehaviour
 				{
 					// A tab switches only if the press and the release both hit the same tab and
 					// that tab is not already current.
-					if (((GUIElement)listCategorieShop[i].GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtn == i && onBtn != currentCat)
+					if (listCategorieShop[i].GetComponent<GUITexture>().HitTest(Input.mousePosition) && onBtn == i && onBtn != currentCat)
 					{
 						for (int j = 0; j < listCategorieShop.Length; j++)
 						{
@@ -653,30 +653,30 @@ public class shop : MonoBehaviour
 						currentCat = onBtn;
 						onBtn = -1;
 					}
-					else if (((GUIElement)listCategorieShop[i].GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtn != i)
+					else if (listCategorieShop[i].GetComponent<GUITexture>().HitTest(Input.mousePosition) && onBtn != i)
 					{
 						onBtn = -1;
 					}
 				}
 				if (typeShop == "rampe")
 				{
-					if (((GUIElement)btBuyRampeLeft.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtRampeLeft)
+					if (btBuyRampeLeft.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onBtRampeLeft)
 					{
 						StartCoroutine(buttonAnimation(btBuyRampeLeft));
 						onBtRampeLeft = false;
 					}
-					else if (((GUIElement)btBuyRampeRight.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtRampeRight)
+					else if (btBuyRampeRight.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onBtRampeRight)
 					{
 						StartCoroutine(buttonAnimation(btBuyRampeRight));
 						onBtRampeRight = false;
 					}
 				}
-				if (((GUIElement)btFuel.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtFuel)
+				if (btFuel.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onBtFuel)
 				{
 					StartCoroutine(buttonAnimation(btFuel));
 					onBtFuel = false;
 				}
-				else if (((GUIElement)btBuy.GetComponent<GUITexture>()).HitTest(Input.mousePosition) && onBtBuy && selectedItem == Mathf.Abs(prox) && btBuy.activeSelf)
+				else if (btBuy.GetComponent<GUITexture>().HitTest(Input.mousePosition) && onBtBuy && selectedItem == Mathf.Abs(prox) && btBuy.activeSelf)
 				{
 					StartCoroutine(buttonAnimation(btBuy));
 					onBtBuy = false;
