@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The achievement and mission panels the world map opens (analysis g3 H): "Prefabs/UI/achievement"
+/// The achievement and mission panels the world map opens: "Prefabs/UI/achievement"
 /// (achievementList) and "Prefabs/UI/missionList" (missionList), each with its own list camera
 /// "CameraAchievement" (cameraSizeAchievement), its row prefab and its buttons. Use after MapScene.Register():
 /// <c>AchievementScene.Register();</c> (it replaces the map's plain panel roots). For the mission HUD in scene

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Achievements (J14), missions (J15) and the daily challenge (J16), issue 7, and the slips they rest on.
+// Achievements (J14), missions (J15) and the daily challenge (J16), and the rules they rest on.
 public class AchievementTests
 {
 	const string Morning = "2024-03-01 08:00:00";
@@ -82,7 +82,7 @@ public class AchievementTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip (achievementManager.cs:641-755): the run re-sends a type every frame while its threshold holds, so the
+	// The run re-sends a type every frame while its threshold holds, so the
 	// queue holds duplicates; an entry already unlocked by then must not stop the ones behind it.
 	[Fact]
 	public void QueueGoesOnPastAnEntryAlreadyUnlocked()
@@ -351,7 +351,7 @@ public class AchievementTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip (SpriteScript.Update.cs:751): in flight the run reports its speed to an active speed challenge, which must
+	// In flight the run reports its speed to an active speed challenge, which must
 	// take it as an int and fill the gauge once the speed reaches the goal.
 	[Fact]
 	public void SpeedChallengeProgressesDuringTheRun()

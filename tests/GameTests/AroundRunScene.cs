@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Around the run in scene "Game" (issue 9; analysis g2 H shopIG, g4 H, g5 H): the prefabs
+/// Around the run in scene "Game": the prefabs
 /// Prefabs/UI/shopIG, PAUSE, spin, scoreBoard and coin2DShop, the popups, and the scene objects GameScene does not
 /// build ("fade", the HUD "coin", the spin button panel). Use after World.BootToIntro():
 /// AroundRunScene.Register(); AroundRunScene.Load(); then GameScene.RunToRamp() (or PassShop() first when

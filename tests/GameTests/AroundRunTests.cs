@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Around the run, scene "Game" (issue 9): the booster shop before a run (J21), pause (J22), revive (J23),
-// spin wheel (J24), score board and the rented gear (J25), and the slips they rest on.
+// Around the run, scene "Game": the booster shop before a run (J21), pause (J22), revive (J23),
+// spin wheel (J24), score board and the rented gear (J25), and the rules they rest on.
 public class AroundRunTests
 {
 	// J21: the booster shop opens once the ads answer; a buy spends the tier price and marks the booster owned,
@@ -80,7 +80,7 @@ public class AroundRunTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip: one flag served the three buy buttons, so a press on one released on another bought the second.
+	// One flag served the three buy buttons, so a press on one released on another bought the second.
 	[Fact]
 	public void BuyPressReleasedOnAnotherButtonBuysNothing()
 	{
@@ -297,7 +297,7 @@ public class AroundRunTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip: initItem did not clear the slots of the last layout (arEndGoodItem, arEndBadItem, arEndRankGoodItem),
+	// initItem did not clear the slots of the last layout (arEndGoodItem, arEndBadItem, arEndRankGoodItem),
 	// so the later spins of one wheel landed on the first layout's good slots, whatever they now held.
 	[Fact]
 	public void EverySpinOfOneWheelLandsOnAGoodSlotWhenItWins()

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Scene "Game" as the run needs it (analysis g4 H, g5 H, g3 H for the missionSystem HUD): the "Sprite" with
+/// Scene "Game" as the run needs it: the "Sprite" with
 /// SpriteScript, its ramp, the ground, the sky spawners, the camera, the HUD, and the prefabs the run loads.
 /// Use: World.BootToIntro(); GameScene.Equip(...); GameScene.Register(); GameScene.Load(); GameScene.RunToRamp().
-/// Not registered here (around the run, issue 9): Prefabs/UI/scoreBoard, spin, PAUSE, shopIG.
+/// Not registered here (around the run): Prefabs/UI/scoreBoard, spin, PAUSE, shopIG.
 /// </summary>
 public static class GameScene
 {
@@ -355,7 +355,7 @@ public static class GameScene
 		follow.snowParticleSystem = Make("snowFollow", null, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 	}
 
-	// The missionSystem HUD (g3 H): its Start shows the tip, sets missions and challenge, then starts startAnimation.
+	// The missionSystem HUD: its Start shows the tip, sets missions and challenge, then starts startAnimation.
 	static missionSystem MissionHud(SpriteScript main)
 	{
 		GameObject holder = Make("missionHolder", null);
@@ -403,7 +403,7 @@ public static class GameScene
 		return ms;
 	}
 
-	// Every SpriteScript inspector field the run dereferences (g4 H).
+	// Every SpriteScript inspector field the run dereferences.
 	static void SpriteFields(SpriteScript s)
 	{
 		GameObject stick = Make("joystick", null, typeof(GUITexture));

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The intro scene (analysis g1 H "Intro scene") and the popup prefabs popupManager instantiates (g7 H).
+/// The intro scene and the popup prefabs popupManager instantiates.
 /// Buttons sit at distinct screen spots, none under the popups' buttons (centre of the screen).
 /// </summary>
 public static class IntroScene

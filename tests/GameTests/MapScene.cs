@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Scene "newMap" as the game needs it (analysis g6 H): a map root "MAP" turned so that its local x/y lie on
+/// Scene "newMap" as the game needs it: a map root "MAP" turned so that its local x/y lie on
 /// the world x/z plane, Camera.main under it carrying mapScript and its inspector fields, the islands (ile)
 /// and checkpoints under the root, the paths "path0".."path8", the scene's UI objects and the prefabs the
 /// map loads by path. Use: <c>World.BootToIntro(); MapScene.Register(); MapScene.Load();</c>.
@@ -153,7 +153,7 @@ public static class MapScene
 			Checkpoint(root, k);
 	}
 
-	// The inspector fields of mapScript (g6 H).
+	// The inspector fields of mapScript.
 	static void Fields(mapScript map, GameObject root)
 	{
 		map.pingu = Boot.Make("pingu", null);
@@ -342,7 +342,7 @@ public static class MapScene
 		return cover;
 	}
 
-	// The shop (obShop, instantiated as "shop"): shopMap and the objects of its inspector (g6 H). Its item
+	// The shop (obShop, instantiated as "shop"): shopMap and the objects of its inspector. Its item
 	// template is a prefab of its own; item.shopScript (a `shop`) is left empty.
 	static GameObject Shop()
 	{

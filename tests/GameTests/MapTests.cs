@@ -72,7 +72,7 @@ public class MapTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip 1: a visit whose total crosses the end of path 8 must finish its count and free Play.
+	// A visit whose total crosses the end of path 8 must finish its count and free Play.
 	[Fact]
 	public void CatchUpPastTheLastPathFinishes()
 	{
@@ -189,7 +189,7 @@ public class MapTests
 		Assert.Equal(scene, Host.SceneLoads.Skip(before).Single());
 	}
 
-	// Slip 2: an inventory slot with nothing bought opens no shop, and leaves the map as it was (the back key
+	// An inventory slot with nothing bought opens no shop, and leaves the map as it was (the back key
 	// still goes home).
 	[Fact]
 	public void EmptyInventorySlotLeavesTheMapUsable()
@@ -322,7 +322,7 @@ public class MapTests
 		Assert.Equal(shown, map.notifVideo.activeSelf);
 	}
 
-	// Slip 3: logged-in friends (facebookAPI keeps int[]{distance, flag}) get a balloon each, except the
+	// Logged-in friends (facebookAPI keeps int[]{distance, flag}) get a balloon each, except the
 	// flagged ones.
 	[Fact]
 	public void FriendBalloonsArePlacedFromFacebookScores()

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The mini-game scenes ("jackpot", "memory", "pickaxe") and the card-memory object, with the objects, inspector
-/// fields and prefabs their scripts look up (analysis g7, section H).
+/// fields and prefabs their scripts look up.
 /// </summary>
 public static class MiniGameScenes
 {

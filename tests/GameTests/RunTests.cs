@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The run, scene "Game" (issue 8): set-up and launch (J17), flight (J18), pickups and encounters (J19),
-// landing, water, endings and death (J20), and the slips they rest on.
+// The run, scene "Game": set-up and launch (J17), flight (J18), pickups and encounters (J19),
+// landing, water, endings and death (J20), and the rules they rest on.
 public class RunTests
 {
 	// After World.BootToIntro() (and the test's own prefs): a run with the given gear, up to the moment the player
@@ -217,7 +217,7 @@ public class RunTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip: a fuel can that brings the tank to exactly 100 used to add nothing.
+	// A fuel can that brings the tank to exactly 100 used to add nothing.
 	[Theory]
 	[InlineData(80f, 90f)]
 	[InlineData(90f, 100f)]
@@ -232,7 +232,7 @@ public class RunTests
 		Assert.Equal(expected, s.fuelQuantity);
 	}
 
-	// Slip: the overheat threw when a booster was equipped without a glider; now it drops the booster.
+	// The overheat threw when a booster was equipped without a glider; now it drops the booster.
 	// (A "nothing" flight is too short to reach heat 145 frame by frame: the booster step runs 150 times here.)
 	[Fact]
 	public void OverheatWithoutGliderDropsTheBooster()
@@ -252,7 +252,7 @@ public class RunTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip: after a revive, falling in the water drops the gear (dropAll); it threw with a glider but no booster.
+	// After a revive, falling in the water drops the gear (dropAll); it threw with a glider but no booster.
 	[Fact]
 	public void WaterAfterAReviveDropsTheGliderWithoutBooster()
 	{
@@ -275,7 +275,7 @@ public class RunTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Slip: the flag marks the record, and past the floating distance (3450 m) the floating flag does.
+	// The flag marks the record, and past the floating distance (3450 m) the floating flag does.
 	[Theory]
 	[InlineData(100, "flag")]
 	[InlineData(4000, "flagFlotte")]

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The shops opened from scene "newMap" (analysis g6 H shopMap, g2 H shopPackCoin / moneyGift / item): the
+/// The shops opened from scene "newMap": the
 /// equipment shop prefab (mapScript.obShop, shopMap), the coin packs (Prefabs/UI/goldMoney, shopPackCoin), the
 /// diamond shop (Prefabs/UI/realMoney, moneyGift), the popups they open and the stat gauge. The shop prefabs are
 /// instantiated at the origin (shopMap) or at (0.45, 0.52) (coin and diamond shops), so their buttons sit at
@@ -123,7 +123,7 @@ public static class ShopScene
 
 	// ---- the equipment shop (shopMap) ----
 
-	/// <summary>The obShop prefab: shopMap and its inspector fields (g6 H), the item strip along y = StripY.</summary>
+	/// <summary>The obShop prefab: shopMap and its inspector fields, the item strip along y = StripY.</summary>
 	public static GameObject EquipmentShop()
 	{
 		GameObject root = Host.NewPrefab("shop");
