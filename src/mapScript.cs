@@ -325,7 +325,7 @@ public class mapScript : MonoBehaviour
 		GameObject musicIntro = GameObject.Find("musicIntro");
 		// A leftover intro music object is removed so it does not play over the map music that
 		// Start may create.
-		if ((bool)musicIntro)
+		if (musicIntro)
 		{
 			UnityEngine.Object.Destroy(musicIntro);
 		}
@@ -2888,7 +2888,7 @@ public class mapScript : MonoBehaviour
 		allDisable = true;
 		inAnimation = true;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -2926,7 +2926,7 @@ public class mapScript : MonoBehaviour
 		allDisable = true;
 		inAnimation = true;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -2977,7 +2977,7 @@ public class mapScript : MonoBehaviour
 		allDisable = true;
 		inAnimation = true;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -3011,7 +3011,7 @@ public class mapScript : MonoBehaviour
 		allDisable = true;
 		inAnimation = true;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -3043,7 +3043,7 @@ public class mapScript : MonoBehaviour
 		allDisable = true;
 		inAnimation = true;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -3075,7 +3075,7 @@ public class mapScript : MonoBehaviour
 		allDisable = true;
 		inAnimation = true;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -3107,7 +3107,7 @@ public class mapScript : MonoBehaviour
 		allDisable = true;
 		inAnimation = true;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			// The old bubble slides down before being destroyed, so steps that follow each other
 			// do not cut abruptly.
@@ -3150,7 +3150,7 @@ public class mapScript : MonoBehaviour
 		inAnimation = true;
 		GameObject obToHighlight = null;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -3191,7 +3191,7 @@ public class mapScript : MonoBehaviour
 		inAnimation = true;
 		GameObject obToHighlight = null;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			foreach (Transform oldPop in popupTutorial.transform)
 			{
@@ -3240,7 +3240,7 @@ public class mapScript : MonoBehaviour
 		inAnimation = true;
 		GameObject obToHighlight = null;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			foreach (Transform oldPop in popupTutorial.transform)
 			{
@@ -3285,7 +3285,7 @@ public class mapScript : MonoBehaviour
 		inAnimation = true;
 		GameObject obToHighlight = null;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -3332,7 +3332,7 @@ public class mapScript : MonoBehaviour
 		inAnimation = true;
 		GameObject obToHighlight = null;
 		popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			UnityEngine.Object.Destroy(popupTutorial);
 			btNextTuto = null;
@@ -3632,7 +3632,7 @@ public class mapScript : MonoBehaviour
 		GameObject obToHighlight = null;
 		popupTutorial = GameObject.Find("popupTutorial");
 		btPlay.GetComponent<GUITexture>().SetColorAlpha(0.3f);
-		if ((bool)popupTutorial)
+		if (popupTutorial)
 		{
 			foreach (Transform oldPop in popupTutorial.transform)
 			{

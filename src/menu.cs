@@ -323,7 +323,7 @@ public class menu : MonoBehaviour
 		this.inAnimation = true;
 		GameObject ob = null;
 		this.popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)this.popupTutorial)
+		if (this.popupTutorial)
 		{
 			// Slides the old popup off screen, 0.3 s per "pop" child, before destroying it. This
 			// keeps step transitions from snapping.
@@ -553,7 +553,7 @@ public class menu : MonoBehaviour
 		this.allDisable = true;
 		this.inAnimation = true;
 		this.popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)this.popupTutorial)
+		if (this.popupTutorial)
 		{
 			UnityEngine.Object.Destroy(this.popupTutorial);
 			this.btNextTuto = null;
@@ -590,7 +590,7 @@ public class menu : MonoBehaviour
 		this.allDisable = true;
 		this.inAnimation = true;
 		this.popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)this.popupTutorial)
+		if (this.popupTutorial)
 		{
 			UnityEngine.Object.Destroy(this.popupTutorial);
 			this.btNextTuto = null;
@@ -628,7 +628,7 @@ public class menu : MonoBehaviour
 		this.inAnimation = true;
 		GameObject ob = null;
 		this.popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)this.popupTutorial)
+		if (this.popupTutorial)
 		{
 			UnityEngine.Object.Destroy(this.popupTutorial);
 			this.btNextTuto = null;
@@ -670,7 +670,7 @@ public class menu : MonoBehaviour
 		this.inAnimation = true;
 		GameObject ob = null;
 		this.popupTutorial = GameObject.Find("popupTutorial");
-		if ((bool)this.popupTutorial)
+		if (this.popupTutorial)
 		{
 			UnityEngine.Object.Destroy(this.popupTutorial);
 			this.btNextTuto = null;
