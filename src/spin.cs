@@ -99,6 +99,10 @@ public class spin : MonoBehaviour {
 		// one above won, so the rates multiply.
 		int randWin = Random.Range(0, 100);
 		if (randWin < chanceToWinGood) {
+			// Good slots in reward rank order, so the indexes below pick a rank, not a placement.
+			int[] goodSlots = arEndGoodItem.ToArray();
+			System.Array.Sort(arEndRankGoodItem.ToArray(), goodSlots);
+			arEndGoodItem = new List<int>(goodSlots);
 			int randVeryGood = Random.Range(0, 100);
 			if (randVeryGood < chanceToWinVeryGood) {
 				int randFatGood = Random.Range(0, 100);
@@ -106,9 +110,8 @@ public class spin : MonoBehaviour {
                 {
 					int randFat = Random.Range(0, 2);
 					if (randFat == 0) {
-						// Index 2 assumes at least three good slots; the check only covers index
-						// 3, the optional diamond slot.
-						selected = arEndGoodItem[2];
+						// With fewer than three good slots, the best one on the wheel.
+						selected = arEndGoodItem[Mathf.Min(2, arEndGoodItem.Count - 1)];
 					}
 					else {
 						// Check pour eviter un index out of range du a la presence ou non du diamant
@@ -116,12 +119,12 @@ public class spin : MonoBehaviour {
 							selected = arEndGoodItem[3];
 						}
 						else {
-							selected = arEndGoodItem[2];
+							selected = arEndGoodItem[Mathf.Min(2, arEndGoodItem.Count - 1)];
 						}
 					}
 				}
 				else {
-					selected = arEndGoodItem[1];
+					selected = arEndGoodItem[Mathf.Min(1, arEndGoodItem.Count - 1)];
 				}
 			}
 			else {
@@ -269,8 +272,7 @@ public class spin : MonoBehaviour {
 	public virtual void typeItem(string item, int id  ) {
 		switch (item) {
 			case "spinitem_gold" :
-				// arEndGoodItem is filled in slot order, so winOrNot's indexes 0 to 3 point to
-				// slots in the order they were added, not to the reward rank.
+				// arEndGoodItem is filled in slot order; winOrNot sorts it by these ranks.
 				arEndGoodItem.Add(id);
 				arEndRankGoodItem.Add(0);
 				break;

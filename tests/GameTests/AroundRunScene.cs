@@ -180,7 +180,7 @@ public static class AroundRunScene
 	}
 
 	// spin: the wheel with its 8 slots (textures by name: gold rewards, losing slots, the heart at index 2 of the
-	// heart list, the diamond), the won-item block, the result text.
+	// heart list in gold3's rank, the diamond), the won-item block, the result text.
 	static GameObject SpinPrefab()
 	{
 		GameObject p = Host.NewPrefab("spin");
@@ -191,8 +191,8 @@ public static class AroundRunScene
 		for (int i = 0; i < 8; i++)
 			s.listItemSpin[i] = Boot.Make("slot" + i, s.wheel, typeof(Renderer));
 		Texture2D gold = Tex("spinitem_gold"), gold2 = Tex("spinitem_gold2"), gold3 = Tex("spinitem_gold3");
-		s.listGoodItem1 = new[] { gold, gold2, Tex("heart"), gold3 };
-		s.listGoodItem2 = new[] { gold, gold2, gold3, gold };
+		s.listGoodItem1 = new[] { gold, gold2, Tex("heart") };
+		s.listGoodItem2 = new[] { gold, gold2, gold3 };
 		s.listBadItem = new[] { Tex("lose0"), Tex("lose1"), Tex("lose2"), Tex("lose3"), Tex("lose4") };
 		s.diamond = Tex("diamond_seul");
 		s.textWin = Boot.Make("textWin", p, typeof(TextMesh)).GetComponent<TextMesh>();

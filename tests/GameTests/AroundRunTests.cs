@@ -270,8 +270,8 @@ public class AroundRunTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J24: after a crash the wheel may hold the heart (dropRateRevive); landing on it takes the wheel away and
-	// relaunches the penguin.
+	// J24: after a crash the wheel may hold the heart (dropRateRevive), a top-tier win; landing on it takes the
+	// wheel away and relaunches the penguin.
 	[Fact]
 	public void SpinHeartRelaunchesThePenguin()
 	{
@@ -282,7 +282,8 @@ public class AroundRunTests
 		parameterManager rates = World.Script<parameterManager>("parameterManager");
 		rates.dropRateRevive = 100;
 		rates.dropRateWin = 100;
-		rates.dropRateVeryGoodWin = 0;
+		rates.dropRateVeryGoodWin = 100;
+		rates.dropRateFatWin = 100;
 		SpriteScript s = GameScene.Sprite;
 		Assert.True(GameScene.Launch(), "the penguin never took off");
 		Assert.True(Host.RunUntil(() => s.dead, 1500), "the slide never ended in a crash");
@@ -320,6 +321,33 @@ public class AroundRunTests
 			Assert.Equal(Reward(item), paid);
 			Host.Seconds(2f);
 		}
+	}
+
+	// A winning tier pays by reward rank, whatever order the golds were placed in: the second tier the middle
+	// gold; on a wheel with two golds only, the top tier the better one.
+	[Theory]
+	[InlineData(3, 0)]
+	[InlineData(2, 100)]
+	public void WinningTierPaysByRank(int golds, int fat)
+	{
+		World.BootToIntro();
+		PlayerPrefs.SetInt("spinTicket", 1);
+		AroundRunScene.Start();
+		spin wheel = ((GameObject)Resources.Load("Prefabs/UI/spin", typeof(GameObject))).GetComponent<spin>();
+		wheel.listGoodItem2 = wheel.listGoodItem2.Take(golds).ToArray();
+		wheel.listBadItem = Enumerable.Range(0, 8 - golds).Select(i => wheel.listBadItem[i % 5]).ToArray();
+		Assert.True(GameScene.RunToRamp(), "the run never started");
+		parameterManager rates = World.Script<parameterManager>("parameterManager");
+		rates.dropRateWin = 100;
+		rates.dropRateVeryGoodWin = 100;
+		rates.dropRateFatWin = fat;
+		rates.dropRateSpinDiamond = -1;
+		AroundRunScene.FlyAndCrash();
+		Assert.True(Host.RunUntil(() => AroundRunScene.Wheel != null, 100), "no spin wheel");
+		int paid, diamonds;
+		Assert.Equal("spinitem_gold2", SpinOnce(out paid, out diamonds));
+		Assert.Equal(Reward("spinitem_gold2"), paid);
+		Assert.Empty(Host.Exceptions);
 	}
 
 	// Runs to the score board: the heart offer is dismissed by a tap elsewhere.
