@@ -806,60 +806,60 @@ public partial class SpriteScript : MonoBehaviour {
 				int inverseDistStep2 = distanceAchievementFlyInvert[1];
 				int inverseDistStep3 = distanceAchievementFlyInvert[2];
 				missionSystemScript.updateChallenge(new object[]{"distance",distance});
-				// Distance is matched exactly against whole metres, so a frame that jumps past a
-				// step value misses that achievement.
-				if(distance == distStep1){
+				// A frame may jump past a step value, so a step counts once reached, until it is
+				// unlocked.
+				if(distance >= distStep1 && PlayerPrefs.GetInt("distance_1") < 1){
 					StartCoroutine(achievManager.setAchievement("distance_1"));
 				}
-				else if(distance == distStep2){
+				else if(distance >= distStep2 && PlayerPrefs.GetInt("distance_2") < 1){
 					StartCoroutine(achievManager.setAchievement("distance_2"));
 				}
-				else if(distance == distStep3){
+				else if(distance >= distStep3 && PlayerPrefs.GetInt("distance_3") < 1){
 					StartCoroutine(achievManager.setAchievement("distance_3"));
 				}
-				else if(distance == distStep4){
+				else if(distance >= distStep4 && PlayerPrefs.GetInt("distance_4") < 1){
 					StartCoroutine(achievManager.setAchievement("distance_4"));
 				}
-				else if(distance == distStep5){
+				else if(distance >= distStep5 && PlayerPrefs.GetInt("distance_5") < 1){
 					StartCoroutine(achievManager.setAchievement("distance_5"));
 				}
-				else if(distance == -inverseDistStep1){
+				else if(distance <= -inverseDistStep1 && PlayerPrefs.GetInt("inverse_distance_1") < 1){
 					StartCoroutine(achievManager.setAchievement("inverse_distance_1"));
 				}
-				else if(distance == -inverseDistStep2){
+				else if(distance <= -inverseDistStep2 && PlayerPrefs.GetInt("inverse_distance_2") < 1){
 					StartCoroutine(achievManager.setAchievement("inverse_distance_2"));
 				}
-				else if(distance == -inverseDistStep3){
+				else if(distance <= -inverseDistStep3 && PlayerPrefs.GetInt("inverse_distance_3") < 1){
 					StartCoroutine(achievManager.setAchievement("inverse_distance_3"));
 				}
 
-				// Each analytics milestone is sent once per install, guarded by its pref flag, and
-				// only on an exact metre match.
-				if(distance == 100 && PlayerPrefs.GetInt("dist100") < 1){
+				// Each analytics milestone is sent once per install, guarded by its pref flag, once
+				// its distance is reached.
+				if(distance >= 100 && PlayerPrefs.GetInt("dist100") < 1){
 					GameObject.Find("unityAnalytics").SendMessage("customEvent","100m_reached");
 					PlayerPrefs.SetInt("dist100", 1);
 				}
-				else if(distance == 200 && PlayerPrefs.GetInt("dist200") < 1){
+				else if(distance >= 200 && PlayerPrefs.GetInt("dist200") < 1){
 					GameObject.Find("unityAnalytics").SendMessage("customEvent","200m_reached");
 					PlayerPrefs.SetInt("dist200", 1);
 				}
-				else if(distance == 500 && PlayerPrefs.GetInt("dist500") < 1){
+				else if(distance >= 500 && PlayerPrefs.GetInt("dist500") < 1){
 					GameObject.Find("unityAnalytics").SendMessage("customEvent","500m_reached");
 					PlayerPrefs.SetInt("dist500", 1);
 				}
-				else if(distance == 1000 && PlayerPrefs.GetInt("dist1000") < 1){
+				else if(distance >= 1000 && PlayerPrefs.GetInt("dist1000") < 1){
 					GameObject.Find("unityAnalytics").SendMessage("customEvent","1000m_reached");
 					PlayerPrefs.SetInt("dist1000", 1);
 				}
-				else if(distance == 2000 && PlayerPrefs.GetInt("dist2000") < 1){
+				else if(distance >= 2000 && PlayerPrefs.GetInt("dist2000") < 1){
 					GameObject.Find("unityAnalytics").SendMessage("customEvent","2000m_reached");
 					PlayerPrefs.SetInt("dist2000", 1);
 				}
-				else if(distance == 4000 && PlayerPrefs.GetInt("dist4000") < 1){
+				else if(distance >= 4000 && PlayerPrefs.GetInt("dist4000") < 1){
 					GameObject.Find("unityAnalytics").SendMessage("customEvent","4000m_reached");
 					PlayerPrefs.SetInt("dist4000", 1);
 				}
-				else if(distance == 8000 && PlayerPrefs.GetInt("dist8000") < 1){
+				else if(distance >= 8000 && PlayerPrefs.GetInt("dist8000") < 1){
 					GameObject.Find("unityAnalytics").SendMessage("customEvent","8000m_reached");
 					PlayerPrefs.SetInt("dist8000", 1);
 				}

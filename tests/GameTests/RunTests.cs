@@ -217,6 +217,20 @@ public class RunTests
 		Assert.Empty(Host.Exceptions);
 	}
 
+	// A frame that jumps past a distance step still counts it: the achievement and the analytics milestones.
+	[Fact]
+	public void DistanceStepPassedWithinAFrameCounts()
+	{
+		World.BootToIntro();
+		StartFlight();
+		GameScene.Ground.distanceTravelled = 1200.6f;
+		Host.Frame(5);
+		Assert.Equal(1, PlayerPrefs.GetInt("distance_1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("dist500"));
+		Assert.Equal(1, PlayerPrefs.GetInt("dist1000"));
+		Assert.Empty(Host.Exceptions);
+	}
+
 	// A fuel can that brings the tank to exactly 100 used to add nothing.
 	[Theory]
 	[InlineData(80f, 90f)]
